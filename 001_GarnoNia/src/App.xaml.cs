@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace GarnoNia
+{
+    public partial class App : Application
+    {
+    }
+}
