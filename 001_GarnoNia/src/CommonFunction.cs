@@ -6,7 +6,6 @@ using WindowPosPL;
 using System.IO;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
-using GarnoNia.POSReport;
 using System.Windows.Controls;
 using System.Windows.Shapes;
 using System.Data.SQLite;

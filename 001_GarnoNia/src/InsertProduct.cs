@@ -5,8 +5,6 @@ using System.ComponentModel;
 using System.Data.SQLite;
 using System.Text;
 using System.Windows;
-using System.Windows.Xps.Packaging;
-using System.Windows.Xps;
 using System.Windows.Documents;
 using System.Net;
 using Newtonsoft.Json;

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Data.SQLite;
 using System.IO;
 using System.Windows;
-using System.Windows.Xps.Packaging;
-using System.Windows.Xps;
 using System.Net;
 using Newtonsoft.Json;
 using WindowPosPL;

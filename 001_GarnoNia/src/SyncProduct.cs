@@ -3,8 +3,6 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Data.SQLite;
 using System.Windows;
-using System.Windows.Xps.Packaging;
-using System.Windows.Xps;
 using System.Net;
 using Newtonsoft.Json;
 using WindowPosPL;

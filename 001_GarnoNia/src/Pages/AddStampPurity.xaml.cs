@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Linq;
 using System.ComponentModel;
 using WindowPosPL;
-using WindowsPos;
 using System.Text.RegularExpressions;
 
 namespace GarnoNia.Pages

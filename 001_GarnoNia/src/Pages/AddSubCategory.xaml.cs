@@ -11,7 +11,6 @@ using System.Net;
 using System.Collections.Specialized;
 using System.Web.Script.Serialization;
 using WindowPosPL;
-using WindowsPos;
 
 namespace GarnoNia.Pages
 {

@@ -1,5 +1,3 @@
-using GarnoNia.BillWindows;
-using GarnoNia.UserControlsWpf;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -3,18 +3,13 @@ using System.Windows;
 using System.Windows.Controls;
 using Newtonsoft.Json;
 using System.Net.NetworkInformation;
-using WindowsPOS;
 using Newtonsoft.Json.Linq;
 using System.Resources;
 using System.Windows.Threading;
 using System.Web.UI.WebControls;
 using System.Security.Cryptography;
 using System.Drawing.Printing;
-using POS;
-using Microsoft.SqlServer;
 using System.Data.SqlClient;
-using PDFiumSharp;
-using iTextSharp;
 using System.Web.Script.Serialization;
 using Newtonsoft.Json.Linq;
 

@@ -1,5 +1,3 @@
-using GalvilinOnline;
-using GarnoNia.Localization;
 using GarnoNia.Properties;
 using System;
 using System.Collections;

@@ -8,7 +8,6 @@ using System.Linq;
 using Newtonsoft.Json;
 using WindowPosPL;
 using System.Text.RegularExpressions;
-using GarnoNia.Utility;
 using System.Data.SQLite;
 using System.Net;
 

@@ -1,4 +1,3 @@
-using GarnoNia.BillEntry;
 using MaterialDesignThemes.Wpf;
 using System;
 using System.Linq;

@@ -3,8 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using GarnoNia.Windows;
 using MaterialDesignThemes.Wpf;
-using PosPLClassLibrary;
-using PosDataDownload;
 using System.Windows.Interop;
 using System.Net.NetworkInformation;
 

@@ -1,5 +1,3 @@
-using GarnoNia.CLS;
-using GarnoNia.Styles;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;
