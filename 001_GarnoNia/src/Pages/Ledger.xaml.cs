@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using GarnoNia.Windows;
 
 namespace GarnoNia.Pages
 {
@@ -45,13 +46,16 @@ namespace GarnoNia.Pages
 
         private void Button_Click_OpenOrderProforma(object sender, RoutedEventArgs e)
         {
-            
-
+            OrderHistory orderHistory = new OrderHistory("5");
+            orderHistory.Show();
+            this.Close();
         }
 
         private void Button_Click_OpenOrderpurchasereturn(object sender, RoutedEventArgs e)
         {
-             
+            OrderHistory orderHistory = new OrderHistory("18");
+            orderHistory.Show();
+            this.Close();
         }
 
         private void Button_Click_OpenSettings(object sender, RoutedEventArgs e)
@@ -68,18 +72,22 @@ namespace GarnoNia.Pages
 
         private void Button_Click_OpenOrder(object sender, RoutedEventArgs e)
         {
-             
+            OrderHistory orderHistory = new OrderHistory("10");
+            orderHistory.Show();
+            this.Close();
         }
 
         private void Button_Click_OpenProformaHistory(object sender, RoutedEventArgs e)
         {
-            
-
+            OrderHistory orderHistory = new OrderHistory("31");
+            orderHistory.Show();
+            this.Close();
         }
 
         private void BackButton_Click(object sender, RoutedEventArgs e)
         {
-             
+            new BillingHost(1).Show();
+            this.Close();
         }
 
         private void Button_Click_OpenOrderHistory(object sender, RoutedEventArgs e)

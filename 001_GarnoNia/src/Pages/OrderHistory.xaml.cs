@@ -10,6 +10,7 @@ namespace GarnoNia.Pages
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Input;
+    using GarnoNia.Windows;
     using WindowPosPL;
 
     /// <summary>
@@ -526,7 +527,9 @@ namespace GarnoNia.Pages
         }
         private void Button_Click_Openledger(object sender, RoutedEventArgs e)
         {
-
+            Ledger ledger = new Ledger();
+            ledger.Show();
+            this.Close();
         }
         private void Button_Click_OpenSettings(object sender, RoutedEventArgs e)
         {
@@ -555,6 +558,8 @@ namespace GarnoNia.Pages
         }
         private void BackButton_Click(object sender, RoutedEventArgs e)
         {
+            new BillingHost(1).Show();
+            this.Close();
         }
         private void Button_Click_OpenOrderHistory(object sender, RoutedEventArgs e)
         {
