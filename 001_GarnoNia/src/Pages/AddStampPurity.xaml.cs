@@ -220,7 +220,7 @@ namespace GarnoNia.Pages
                 txtStkRate.Text = "0.00";
                 MessageBox.Show("Successfully Saved");
             }
-            else if (res == 1)
+            else if (res == 2)
             {
                 MessageBox.Show("Stamp Name Already Added");
             }

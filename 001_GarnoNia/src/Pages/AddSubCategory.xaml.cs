@@ -73,10 +73,10 @@ namespace GarnoNia.Pages
                     int index = lstAddresslst.SelectedIndex;
                     if (index >= 0 && objCategory.Count > index)
                     {
-                        // Setting this text raises TextChanged, which refills the list and reopens
-                        // the popup after the selection.
+                        // Setting this text raises TextChanged, which refills objCategory and
+                        // reopens the popup, so the id is taken from the picked row first.
+                        CategoryId = objCategory[index].sr;
                         txtCategory.Text = objCategory[index].ProductCategoryName;
-                        CategoryId = objCategory[index].sr;                         
                         popAddressList.IsOpen = false;
                     }
                     lstAddresslst.ItemsSource = null;

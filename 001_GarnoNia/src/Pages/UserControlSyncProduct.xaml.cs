@@ -438,8 +438,7 @@ namespace GarnoNia.Pages
         /// </summary>
         public void CheckSync(ProductSyncCountPL objpl)
         {
-            // Read after InsertSyncTb, so objci.buyerCount is the server figure just stored, not a
-            // device count.
+            // Read after InsertSyncTb; the server figures are compared with the device counts.
             ProductSyncCountPL objci = objSql.getSyncTB();
             if(!objpl.isSyncRequired && objpl.Product!=objci.ProductOnPos)
             { backgroundWorkerProduct.RunWorkerAsync(); }
@@ -447,10 +446,9 @@ namespace GarnoNia.Pages
             {
                 backgroundWorkerTeam.RunWorkerAsync();
             }
-            // buyerCount is compared against the stored server count, and TotalBuyerCountOffline
-            // against the device count; with 120 on the server, 120 stored and 125 on the device,
-            // only the second branch runs and forces a full party resync.
-            if(objpl.buyerCount>objci.buyerCount)
+            // With 125 on the server and 120 on the device the first branch pulls the new parties;
+            // with 120 on the server and 125 on the device the second forces a full party resync.
+            if(objpl.buyerCount>objci.TotalBuyerCountOffline)
             {
                 backgroundWorkerParty.RunWorkerAsync();
             }
