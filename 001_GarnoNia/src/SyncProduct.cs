@@ -40,7 +40,7 @@ namespace GarnoNia
                 DbConnection db = new DbConnection(0);
                 // An empty LastSyncDate is sent as is, letting the server treat the request as a
                 // full pull.
-                SyncTB sTB = db.getSyncTB();
+                ProductSyncCountPL sTB = db.getSyncTB();
                 string lastSyncDate = sTB.LastSyncDate;
                 string userid = GarnoNia.Properties.Settings.Default.Userid;
                 string lkey = GarnoNia.Properties.Settings.Default.Loginkey;
@@ -58,11 +58,12 @@ namespace GarnoNia
                 // A reply of 10 characters or fewer is treated as having no changes.
                 if (res.Length > 10)
                 {
-                    // IsFirst stays 0 on both branches, so every table write below is passed 0.
+                    // An empty LastSyncDate brought a full pull, so IsFirst 1 has the table writes
+                    // below replace their tables; otherwise 0 merges the rows.
                     int IsFirst = 0;
                     if (string.IsNullOrEmpty(lastSyncDate))
                     {
-                        IsFirst = 0;
+                        IsFirst = 1;
                     }
                     Productcls ObjProduct = JsonConvert.DeserializeObject<Productcls>(res);
                     // Each list is written only when it is not empty. A null list throws and skips

@@ -142,5 +142,13 @@ namespace GarnoNia.Properties
         {
             get { return ((string)(this["ServerBaseUrl"])); }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string LocalStorePath
+        {
+            get { return ((string)(this["LocalStorePath"])); }
+        }
     }
 }
