@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Data.SQLite;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json;
+using WindowPosPL;
+using Xunit;
+
+namespace GarnoNia.Tests
+{
+    /// <summary>
+    /// Starts the already-built POS server stand-in (stubs/PosServer) on a free 127.0.0.1 port,
+    /// points CommonFunction.BASE_URL at it and signs in as the program's Login does; stops it on Dispose.
+    /// </summary>
+    public sealed class PosServerFixture : IDisposable
+    {
+        readonly Process server;
+        public readonly string BaseUrl;
+
+        public PosServerFixture()
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(dir.FullName, "stubs", "PosServer")))
+                dir = dir.Parent;
+            string dll = Directory.GetFiles(Path.Combine(dir.FullName, "stubs", "PosServer", "bin"), "PosServer.dll", SearchOption.AllDirectories)
+                .OrderByDescending(File.GetLastWriteTimeUtc).First();
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            BaseUrl = "http://127.0.0.1:" + port + "/WindowPOSApi/";
+            server = Process.Start(new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet",
+                "\"" + dll + "\" --urls http://127.0.0.1:" + port)
+            { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+            server.OutputDataReceived += (s, e) => { };
+            server.ErrorDataReceived += (s, e) => { };
+            server.BeginOutputReadLine();
+            server.BeginErrorReadLine();
+            CommonFunction.BASE_URL = BaseUrl;
+
+            LoginPL login = null;
+            for (int i = 0; login == null; i++)
+            {
+                try
+                {
+                    using (var client = new WebClient())
+                    {
+                        var values = new NameValueCollection { { "LoginID", "cashier" }, { "Password", "cashier@123" } };
+                        login = JsonConvert.DeserializeObject<LoginPL>(Encoding.UTF8.GetString(client.UploadValues(BaseUrl + "viaLogin", "POST", values)));
+                    }
+                }
+                catch (WebException) when (i < 100 && !server.HasExited)
+                {
+                    Thread.Sleep(300);
+                }
+            }
+            Assert.True(login.LoginSuccess);
+            Properties.Settings.Default.Userid = login.Userid.ToString();
+            Properties.Settings.Default.Loginkey = login.SmsTokenKey;
+        }
+
+        public void Dispose()
+        {
+            server.Kill();
+            server.WaitForExit();
+        }
+    }
+
+    /// <summary>The program's upload and sync workers against the POS server stand-in.</summary>
+    [Collection(TempStore.Collection)]
+    public class PosServerTests : IClassFixture<PosServerFixture>, IDisposable
+    {
+        readonly TempStore store = new TempStore();
+
+        public void Dispose() => store.Dispose();
+
+        [Fact]
+        public void UploadedBillLeavesTheStoreAndItsBuyerComesBackFromTheServer()
+        {
+            var db = new DbConnection(0);
+            string user = Properties.Settings.Default.Userid;
+            // A new customer is kept offline (sr 0) until the bill that brings it is uploaded.
+            db.InsertBuyerCompanyShipmentOfflineTB("Rao Sons", "1 MG Road", "India", "Maharashtra", "Pune", "", "", "411001", "", "Sanjay Rao", "9900000001", "");
+            string lines = JsonConvert.SerializeObject(new prodtJsnJewellery
+            {
+                json = new List<billingProductJewelleryPL>
+                {
+                    new billingProductJewelleryPL { productName = "Gold Ring 22K", productID = "2", hsnSac = "7113", narration = "", ProductCode = "GR22-0001",
+                        StampName = "22K", PC = "1", GrWt = "4.2", NetWt = "4.1", unit = "Gm", Tunch = "91.6", rat = "6100", qty = "1", Labour = "500",
+                        LabourOn = "Gm", Fine = "3.76", NetAmt = "25510", ttTxPer = "3.00", ttTxAmt = "765.30", amt = "26275.30",
+                        disAmt = "0", disPer = "0", PromoAmt = "0", PromoPer = "0" },
+                },
+            });
+            string taxes = JsonConvert.SerializeObject(new allTaxJsn { json = new List<billingTaxesJsonCls> { new billingTaxesJsonCls { taxName = "CGST", taxPer = "1.5", taxAmt = "382.65", taxType = "1" } } });
+            Assert.True(db.AddBillingTB("", "Sanjay Rao", "91", "9900000001", "", "Rao Sons", "1 MG Road", "", "Pune", "Maharashtra", "India", "411001", "",
+                "25510", "25765", "25765", "3.00", "765.3", "0", "25765", "", "0", "0", "25510", "20261213120000123", "0", "2", "8", user, "201", "", "1",
+                Properties.Settings.Default.Loginkey, lines, "{\"json\":[]}", taxes, "", "", "", "", "", "13-Dec-2026 12:00:00", "", "") > 0);
+
+            InsertProduct.BackgroundWorker1_DoWork(null, new DoWorkEventArgs(null));
+
+            Assert.Equal(0, db.getPendingOrdersCount());
+            // The product sync that the upload starts runs on its own worker; staff are its last write.
+            for (int i = 0; i < 100 && db.getEmpLoyeeLst("").Count == 0; i++)
+                Thread.Sleep(200);
+            var buyers = db.getBuyerCompanyShipmentTB("Rao Sons");
+            var buyer = Assert.Single(buyers);
+            Assert.True(buyer.sr > 0);
+            Assert.Equal("Sanjay Rao", buyer.CustName);
+            Assert.Equal("9900000001", buyer.CustMobile);
+        }
+
+        [Fact]
+        public void OutletSyncStoresTheOutletAndItsDeductions()
+        {
+            SyncOutletDetails.BackgroundWorker1_DoWork(null, new DoWorkEventArgs(null));
+
+            var db = new DbConnection(0);
+            var outlet = db.getMyPartyTB();
+            Assert.Equal("Shree Jewellers", outlet.outletName);
+            Assert.Equal("Maharashtra", outlet.stateName);
+            var deductions = new List<string>();
+            using (var conn = new SQLiteConnection(db.getOfflineBillingnTB()))
+            {
+                conn.Open();
+                var cmd = conn.CreateCommand();
+                cmd.CommandText = "SELECT taxName FROM myCompanyDeductionTB ORDER BY sr";
+                using (var reader = cmd.ExecuteReader())
+                    while (reader.Read())
+                        deductions.Add(reader.GetString(0));
+            }
+            Assert.Equal(new[] { "Old Gold", "Scheme Discount" }, deductions);
+        }
+    }
+}
