@@ -446,7 +446,7 @@ namespace GarnoNia.Pages
             try
             {
                 ListViewItem lvItem = lstdata.ItemContainerGenerator.ContainerFromIndex(Pos) as ListViewItem;
-                tbx = GetDescendantByType(lvItem, typeof(TextBox), txtboxID) as TextBox;
+                tbx = AddPurchase.GetDescendantByType(lvItem, typeof(TextBox), txtboxID) as TextBox;
             }
             catch (Exception ex)
             {
@@ -459,7 +459,7 @@ namespace GarnoNia.Pages
             try
             {
                 ListViewItem lvItem = lstpaymodedata.ItemContainerGenerator.ContainerFromIndex(Pos) as ListViewItem;
-                tbx = GetDescendantByType(lvItem, typeof(TextBox), txtboxID) as TextBox;
+                tbx = AddPurchase.GetDescendantByType(lvItem, typeof(TextBox), txtboxID) as TextBox;
             }
             catch (Exception ex)
             {
@@ -472,7 +472,7 @@ namespace GarnoNia.Pages
             try
             {
                 ListViewItem lvItem = lstdata.ItemContainerGenerator.ContainerFromIndex(Pos) as ListViewItem;
-                tbx = GetDescendantByType(lvItem, typeof(TextBlock), txtboxID) as TextBlock;
+                tbx = AddPurchase.GetDescendantByType(lvItem, typeof(TextBlock), txtboxID) as TextBlock;
             }
             catch (Exception ex)
             {

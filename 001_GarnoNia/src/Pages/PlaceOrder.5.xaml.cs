@@ -827,7 +827,7 @@ namespace GarnoNia.Pages
                 // ContainerFromIndex gives null for a row whose container hasn't been generated.
                 // In that case this returns null, and callers that read .Text will throw.
                 ListViewItem item = (ListViewItem)lstbom.ItemContainerGenerator.ContainerFromIndex(Pos);
-                textbox = GetDescendantByType(item, typeof(TextBox), txtboxID) as TextBox;
+                textbox = AddPurchase.GetDescendantByType(item, typeof(TextBox), txtboxID) as TextBox;
             }
             catch (Exception ex)
             {

@@ -302,6 +302,8 @@ namespace GarnoNia.Pages
             // moving through a list with the keyboard alone selects nothing.
             lstAddresslst.MouseDoubleClick += lvItems_SelectionChangedAddresslst;
             lstAddresslstcmp.MouseDoubleClick += lvItems_SelectionChangedAddresslstcmp;
+            // "+ Add New Address" at the top of the mobile search list opens the new-address form.
+            txtmsgAddress.MouseLeftButtonUp += Button_Click_OpenAddressNew;
 
             // Only Checked is wired, so unticking the delivery box raises no handler here.
             chkadddelivery.Checked += CheckBoxChanged;
