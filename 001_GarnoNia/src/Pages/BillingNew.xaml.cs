@@ -103,6 +103,7 @@ namespace GarnoNia.Pages
                     // The controls belong to the UI thread, and this code runs on the worker
                     // thread. So the remarks and delivery fields are read inside
                     // Dispatcher.Invoke, and the results are copied to locals for the save below.
+                    bool deliveryMissing = false;
                     Dispatcher.Invoke(() =>
                     {
                         PaymentRemarks = txtpaymentremarks.Text;
@@ -148,6 +149,7 @@ namespace GarnoNia.Pages
                                 this.Opacity = 0.5;
                                 popaddress.IsOpen = true;
 
+                                deliveryMissing = true;
                                 return;
                             }
 
@@ -165,6 +167,12 @@ namespace GarnoNia.Pages
                             DelPincode = txtDelPincode.Text;
                         }
                     });
+                    // The return above leaves only the lambda, so the save is stopped here while
+                    // the delivery form is open. e.Result stays null and nothing is saved.
+                    if (deliveryMissing)
+                    {
+                        return;
+                    }
 
                     string BillDate = string.Format("{0:dd-MMM-yyyy HH:mm:ss}", DateTime.Now);
 
@@ -337,21 +345,21 @@ namespace GarnoNia.Pages
                     // JSON below, so both lists cover the same items.
                     if (!String.IsNullOrEmpty(mData[i].ItemName))
                     {
-                        TextBox txttag = getTextbox("txttag", ClickedPos);
-                        TextBox txtstamp = getTextbox("txtstamp", ClickedPos);
-                        TextBox txtpc = getTextbox("txtpc", ClickedPos);
-                        TextBox txtgrwt = getTextbox("txtgrwt", ClickedPos);
-                        TextBox txtlesswt = getTextbox("txtlesswt", ClickedPos);
-                        TextBox txtnetwt = getTextbox("txtnetwt", ClickedPos);
-                        TextBox txtunit = getTextbox("txtunit", ClickedPos);
-                        TextBox txttunch = getTextbox("txttunch", ClickedPos);
-                        TextBox txtRate = getTextbox("txtRate", ClickedPos);
-                        TextBox txtfine = getTextbox("txtfine", ClickedPos);
-                        TextBox txtnetAmt = getTextbox("txtnetAmt", ClickedPos);
-                        TextBox txtlbr = getTextbox("txtlbr", ClickedPos);
-                        TextBox txtonUnit = getTextbox("txtonUnit", ClickedPos);
-                        TextBox txtTax = getTextbox("txtTax", ClickedPos);
-                        TextBox txtbillamt = getTextbox("txtbillamt", ClickedPos);
+                        TextBox txttag = getTextbox("txttag", i);
+                        TextBox txtstamp = getTextbox("txtstamp", i);
+                        TextBox txtpc = getTextbox("txtpc", i);
+                        TextBox txtgrwt = getTextbox("txtgrwt", i);
+                        TextBox txtlesswt = getTextbox("txtlesswt", i);
+                        TextBox txtnetwt = getTextbox("txtnetwt", i);
+                        TextBox txtunit = getTextbox("txtunit", i);
+                        TextBox txttunch = getTextbox("txttunch", i);
+                        TextBox txtRate = getTextbox("txtRate", i);
+                        TextBox txtfine = getTextbox("txtfine", i);
+                        TextBox txtnetAmt = getTextbox("txtnetAmt", i);
+                        TextBox txtlbr = getTextbox("txtlbr", i);
+                        TextBox txtonUnit = getTextbox("txtonUnit", i);
+                        TextBox txtTax = getTextbox("txtTax", i);
+                        TextBox txtbillamt = getTextbox("txtbillamt", i);
 
                         // oldTax, disPer and promoPer start at zero and are not changed in this
                         // method. So the discount and promo branches below do not run, and disAmt
@@ -902,8 +910,8 @@ namespace GarnoNia.Pages
             if (Convert.ToString(e.Result) == "1")
             {
                 // This changes only the in-memory setting. Nothing here calls Save, so the value
-                // is not written to disk.
-                Properties.Settings.Default.isDayEnded = false;
+                // is not written to disk. DayEndStatus true means the day is started.
+                Properties.Settings.Default.DayEndStatus = true;
 
                 this.IsHitTestVisible = true;
                 this.Opacity = 1;

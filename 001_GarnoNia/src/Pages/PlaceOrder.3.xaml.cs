@@ -140,9 +140,9 @@ namespace GarnoNia.Pages
                         grdbtn.Visibility = Visibility.Collapsed;
                         MessageBox.Show("Your System DateTime is incorrect. Please correct Datetime");
                     }
-                    // The day-ended flag is cleared on every successful load, and the Save call
-                    // below persists it together with isEditRate.
-                    Settings.Default.isDayEnded = false;
+                    // The day counts as started (DayEndStatus true) on every successful load, and
+                    // the Save call below persists it together with isEditRate.
+                    Settings.Default.DayEndStatus = true;
 
                     // An empty state name keeps whatever OutletState already held.
                     if (!string.IsNullOrEmpty(objPrdTax.stateName))
@@ -1018,14 +1018,23 @@ namespace GarnoNia.Pages
 
         /// <summary>
         /// Puts the chosen state into the form, then moves on to the pincode field. isselectedState
-        /// stops the resulting text change from filtering the list again.
+        /// stops the resulting text change from filtering the list again. While the new-address
+        /// form is open, its own state box opened the picker: the state goes there and that form
+        /// stays in front.
         /// </summary>
         private void SelectState()
         {
             try
             {
                 int index = lststatelst.SelectedIndex;
-                if (index >= 0 && lstStateList.Count > index)
+                if (index >= 0 && lstStateList.Count > index && popaddressNew.IsOpen)
+                {
+                    txtstate.Text = lstStateList[index].State;
+                    popState.IsOpen = false;
+                    isselectedState = true;
+                    txtPincodeNew.Focus();
+                }
+                else if (index >= 0 && lstStateList.Count > index)
                 {
                     txtsate.Text = lstStateList[index].State;
                     this.IsHitTestVisible = true;

@@ -111,7 +111,7 @@ namespace GarnoNia.Pages
                         txtFind = getTextbox("txttag", ClickedPos);
                         txtFind.Text = lstProductList[pos].ItemCode;
 
-                        txtFind = getTextbox("txtonUnit", ClickedPosBOM);
+                        txtFind = getTextbox("txtonUnit", ClickedPos);
                         txtFind.Text = "Net.Wt";
 
                         mData[ClickedPos].ItemName = lstProductList[pos].ItemName;

@@ -474,14 +474,16 @@ namespace GarnoNia.Pages
         }
 
         /// <summary>
-        /// Day end is considered only when it is not yet done and no product sync is open or
-        /// running. The body is empty, so the call has no effect.
+        /// The day-start popup opens over the dimmed page only when the day is not started
+        /// (DayEndStatus false) and no product sync is open or running.
         /// </summary>
         private void OpenDayEnd()
         {
             if (Settings.Default.DayEndStatus == false && popSyncProduct.IsOpen == false && issyncProduct == false)
             {
-
+                this.IsHitTestVisible = false;
+                this.Opacity = 0.5;
+                PopEndDayreport.IsOpen = true;
             }
         }
 
