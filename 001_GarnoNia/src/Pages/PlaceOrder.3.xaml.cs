@@ -393,24 +393,36 @@ namespace GarnoNia.Pages
 
         }
 
+        /// <summary>
+        /// The side menu opens the other screens as Ledger's and OrderHistory's menus do: the new
+        /// window is shown first and then the billing window closes.
+        /// </summary>
         private void Button_Click_Openledger(object sender, RoutedEventArgs e)
         {
-
+            Ledger ledger = new Ledger();
+            ledger.Show();
+            Window.GetWindow(this).Close();
         }
 
         private void Button_Click_OpenSettings(object sender, RoutedEventArgs e)
         {
-
+            GarnoNia.Windows.Settings settings = new GarnoNia.Windows.Settings();
+            settings.Show();
+            Window.GetWindow(this).Close();
         }
 
         private void Button_Click_OpenOrder(object sender, RoutedEventArgs e)
         {
-
+            OrderHistory orders = new OrderHistory("10");
+            orders.Show();
+            Window.GetWindow(this).Close();
         }
 
         private void Button_Click_OpenProformaHistory(object sender, RoutedEventArgs e)
         {
-
+            OrderHistory drafts = new OrderHistory("31");
+            drafts.Show();
+            Window.GetWindow(this).Close();
         }
 
         private void BackButton_Click(object sender, RoutedEventArgs e)
@@ -420,7 +432,9 @@ namespace GarnoNia.Pages
 
         private void Button_Click_OpenOrderHistory(object sender, RoutedEventArgs e)
         {
-
+            OrderHistory sales = new OrderHistory("8");
+            sales.Show();
+            Window.GetWindow(this).Close();
         }
 
         private void Button_Click_OpenMyStock(object sender, RoutedEventArgs e)
@@ -430,7 +444,9 @@ namespace GarnoNia.Pages
 
         private void Button_Click_OpenMyPurchase(object sender, RoutedEventArgs e)
         {
-
+            Purchase purchase = new Purchase();
+            purchase.Show();
+            Window.GetWindow(this).Close();
         }
 
         private void Button_Click_OpenCash(object sender, RoutedEventArgs e)
