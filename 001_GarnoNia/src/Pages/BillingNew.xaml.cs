@@ -910,8 +910,8 @@ namespace GarnoNia.Pages
             if (Convert.ToString(e.Result) == "1")
             {
                 // This changes only the in-memory setting. Nothing here calls Save, so the value
-                // is not written to disk. DayEndStatus true means the day is started.
-                Properties.Settings.Default.DayEndStatus = true;
+                // is not written to disk.
+                Properties.Settings.Default.DayEndStatus = false;
 
                 this.IsHitTestVisible = true;
                 this.Opacity = 1;

@@ -140,9 +140,9 @@ namespace GarnoNia.Pages
                         grdbtn.Visibility = Visibility.Collapsed;
                         MessageBox.Show("Your System DateTime is incorrect. Please correct Datetime");
                     }
-                    // The day counts as started (DayEndStatus true) on every successful load, and
-                    // the Save call below persists it together with isEditRate.
-                    Settings.Default.DayEndStatus = true;
+                    // The day-ended flag is cleared on every successful load, and the Save call
+                    // below persists it together with isEditRate.
+                    Settings.Default.DayEndStatus = false;
 
                     // An empty state name keeps whatever OutletState already held.
                     if (!string.IsNullOrEmpty(objPrdTax.stateName))

@@ -474,12 +474,13 @@ namespace GarnoNia.Pages
         }
 
         /// <summary>
-        /// The day-start popup opens over the dimmed page only when the day is not started
-        /// (DayEndStatus false) and no product sync is open or running.
+        /// The day-start popup opens over the dimmed page only when the day has ended
+        /// (DayEndStatus, the day-ended flag that Login stores and a day start clears) and no
+        /// product sync is open or running.
         /// </summary>
         private void OpenDayEnd()
         {
-            if (Settings.Default.DayEndStatus == false && popSyncProduct.IsOpen == false && issyncProduct == false)
+            if (Settings.Default.DayEndStatus == true && popSyncProduct.IsOpen == false && issyncProduct == false)
             {
                 this.IsHitTestVisible = false;
                 this.Opacity = 0.5;
