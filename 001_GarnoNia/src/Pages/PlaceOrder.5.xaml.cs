@@ -111,7 +111,7 @@ namespace GarnoNia.Pages
                         txtFind = getTextbox("txttag", ClickedPos);
                         txtFind.Text = lstProductList[pos].ItemCode;
 
-                        txtFind = getTextbox("txtonUnit", ClickedPosBOM);
+                        txtFind = getTextbox("txtonUnit", ClickedPos);
                         txtFind.Text = "Net.Wt";
 
                         mData[ClickedPos].ItemName = lstProductList[pos].ItemName;
@@ -827,7 +827,7 @@ namespace GarnoNia.Pages
                 // ContainerFromIndex gives null for a row whose container hasn't been generated.
                 // In that case this returns null, and callers that read .Text will throw.
                 ListViewItem item = (ListViewItem)lstbom.ItemContainerGenerator.ContainerFromIndex(Pos);
-                textbox = GetDescendantByType(item, typeof(TextBox), txtboxID) as TextBox;
+                textbox = AddPurchase.GetDescendantByType(item, typeof(TextBox), txtboxID) as TextBox;
             }
             catch (Exception ex)
             {

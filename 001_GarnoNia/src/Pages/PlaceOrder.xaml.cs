@@ -474,14 +474,17 @@ namespace GarnoNia.Pages
         }
 
         /// <summary>
-        /// Day end is considered only when it is not yet done and no product sync is open or
-        /// running. The body is empty, so the call has no effect.
+        /// The day-start popup opens over the dimmed page only when the day has ended
+        /// (DayEndStatus, the day-ended flag that Login stores and a day start clears) and no
+        /// product sync is open or running.
         /// </summary>
         private void OpenDayEnd()
         {
-            if (Settings.Default.DayEndStatus == false && popSyncProduct.IsOpen == false && issyncProduct == false)
+            if (Settings.Default.DayEndStatus == true && popSyncProduct.IsOpen == false && issyncProduct == false)
             {
-
+                this.IsHitTestVisible = false;
+                this.Opacity = 0.5;
+                PopEndDayreport.IsOpen = true;
             }
         }
 
