@@ -142,7 +142,7 @@ namespace GarnoNia.Pages
                     }
                     // The day-ended flag is cleared on every successful load, and the Save call
                     // below persists it together with isEditRate.
-                    Settings.Default.isDayEnded = false;
+                    Settings.Default.DayEndStatus = false;
 
                     // An empty state name keeps whatever OutletState already held.
                     if (!string.IsNullOrEmpty(objPrdTax.stateName))
@@ -393,24 +393,36 @@ namespace GarnoNia.Pages
 
         }
 
+        /// <summary>
+        /// The side menu opens the other screens as Ledger's and OrderHistory's menus do: the new
+        /// window is shown first and then the billing window closes.
+        /// </summary>
         private void Button_Click_Openledger(object sender, RoutedEventArgs e)
         {
-
+            Ledger ledger = new Ledger();
+            ledger.Show();
+            Window.GetWindow(this).Close();
         }
 
         private void Button_Click_OpenSettings(object sender, RoutedEventArgs e)
         {
-
+            GarnoNia.Windows.Settings settings = new GarnoNia.Windows.Settings();
+            settings.Show();
+            Window.GetWindow(this).Close();
         }
 
         private void Button_Click_OpenOrder(object sender, RoutedEventArgs e)
         {
-
+            OrderHistory orders = new OrderHistory("10");
+            orders.Show();
+            Window.GetWindow(this).Close();
         }
 
         private void Button_Click_OpenProformaHistory(object sender, RoutedEventArgs e)
         {
-
+            OrderHistory drafts = new OrderHistory("31");
+            drafts.Show();
+            Window.GetWindow(this).Close();
         }
 
         private void BackButton_Click(object sender, RoutedEventArgs e)
@@ -420,7 +432,9 @@ namespace GarnoNia.Pages
 
         private void Button_Click_OpenOrderHistory(object sender, RoutedEventArgs e)
         {
-
+            OrderHistory sales = new OrderHistory("8");
+            sales.Show();
+            Window.GetWindow(this).Close();
         }
 
         private void Button_Click_OpenMyStock(object sender, RoutedEventArgs e)
@@ -430,7 +444,9 @@ namespace GarnoNia.Pages
 
         private void Button_Click_OpenMyPurchase(object sender, RoutedEventArgs e)
         {
-
+            Purchase purchase = new Purchase();
+            purchase.Show();
+            Window.GetWindow(this).Close();
         }
 
         private void Button_Click_OpenCash(object sender, RoutedEventArgs e)
@@ -1018,14 +1034,23 @@ namespace GarnoNia.Pages
 
         /// <summary>
         /// Puts the chosen state into the form, then moves on to the pincode field. isselectedState
-        /// stops the resulting text change from filtering the list again.
+        /// stops the resulting text change from filtering the list again. While the new-address
+        /// form is open, its own state box opened the picker: the state goes there and that form
+        /// stays in front.
         /// </summary>
         private void SelectState()
         {
             try
             {
                 int index = lststatelst.SelectedIndex;
-                if (index >= 0 && lstStateList.Count > index)
+                if (index >= 0 && lstStateList.Count > index && popaddressNew.IsOpen)
+                {
+                    txtstate.Text = lstStateList[index].State;
+                    popState.IsOpen = false;
+                    isselectedState = true;
+                    txtPincodeNew.Focus();
+                }
+                else if (index >= 0 && lstStateList.Count > index)
                 {
                     txtsate.Text = lstStateList[index].State;
                     this.IsHitTestVisible = true;
