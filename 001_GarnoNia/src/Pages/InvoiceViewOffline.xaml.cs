@@ -2,14 +2,254 @@ using GarnoNia.Properties;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
 using WindowPosPL;
 
 namespace GarnoNia.Pages
 {
 	public partial class InvoiceViewOffline : Window
 	{
+		billingNTB objlst;
+		List<billingProductNTB> objPrdLst;
+		List<billingTaxesNTB> objTax;
+		List<billingProductTaxsNTB> objPrdTxs;
+		List<PaymentModePL> objpModeJsn;
+		List<Receiptdetails> objrcpt;
+		List<ReceiptPaymentModeDetails> objrcptPayMod;
+
+		/// <summary>
+		/// Shows a bill saved on this machine from its stored fields and JSON strings. As in
+		/// InvoiceDetails, a failure while filling leaves the sections filled so far in place.
+		/// </summary>
+		public InvoiceViewOffline(string invoiceNo, billingNTB bill)
+		{
+			objlst = bill;
+			InitializeComponent();
+			if (!string.IsNullOrEmpty(Settings.Default.PrintMargin) && CommonFunction.IsNumber(Settings.Default.PrintMargin))
+			{
+				// Only the top print margin comes from settings, and only when it is numeric.
+				grdprint.Margin = new Thickness(40, Convert.ToInt32(Settings.Default.PrintMargin), 10, 40);
+			}
+			try
+			{
+				Filladdress(invoiceNo);
+				FilladdressCustomer();
+				// FillProduct sets the discount totals that ShowProdcutTaxes reads, and the HSN
+				// summary needs the products and taxes that both build.
+				FillProduct();
+				ShowProdcutTaxes();
+				FillGridTaxwithHSN();
+				FillPaymentMode();
+				txtnoofitem.Text = "No of Items : " + objPrdLst.Count;
+			}
+			catch (Exception)
+			{
+			}
+			// A bill saved with Autoprint 1 goes to the default printer once it is on screen.
+			if (objlst.Autoprint == 1)
+			{
+				ContentRendered += (sender, e) => PrintInvoice(grdprint, false);
+			}
+		}
+
+		/// <summary>
+		/// Fills the seller block from the outlet stored by SyncOutletDetails, then the bill type,
+		/// number, dates and totals from the bill.
+		/// </summary>
+		private void Filladdress(string invoiceNo)
+		{
+			short billType = Convert.ToInt16(objlst.billType);
+			BuyerCompanyShipmentTBPLWinow outlet = new DbConnection(0).getMyPartyTB();
+			txtaddresstype.Text = (billType == 11 || billType == 18) ? "Bill to" : "Seller";
+			txtoutlet.Text = outlet.outletName;
+			txtcmpname.Text = outlet.outletName;
+			txtaddress1.Text = outlet.shippingAddress;
+			if (!string.IsNullOrEmpty(outlet.cityName))
+			{
+				txtaddress2.Text = (string.IsNullOrEmpty(outlet.location) ? "" : outlet.location + ", ") + outlet.cityName;
+			}
+			if (!string.IsNullOrEmpty(outlet.stateName))
+			{
+				txtaddress3.Text = outlet.stateName + " -" + outlet.pincode + (string.IsNullOrEmpty(outlet.fieldValueTxt) ? "" : ", State Code - " + outlet.fieldValueTxt);
+			}
+			if (!string.IsNullOrEmpty(outlet.helpLineNo))
+			{
+				txtMobile.Text = "Mobile : " + outlet.helpLineNo;
+				txtMobile.Visibility = Visibility.Visible;
+			}
+			if (!string.IsNullOrEmpty(outlet.billingEmailID))
+			{
+				txtemail.Text = "E - Mail : " + outlet.billingEmailID;
+				txtemail.Visibility = Visibility.Visible;
+			}
+			// SyncOutletDetails saves the logo in My Pictures under the last segment of its URL.
+			// Until that file exists the logo stays blank.
+			Uri logoUri;
+			if (Uri.TryCreate(outlet.OutletLogo, UriKind.Absolute, out logoUri))
+			{
+				string logoPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyPictures), Path.GetFileName(logoUri.LocalPath));
+				if (File.Exists(logoPath))
+				{
+					imglogo.Source = new BitmapImage(new Uri(logoPath, UriKind.Absolute));
+					imglogo.Visibility = Visibility.Visible;
+				}
+			}
+			if (!string.IsNullOrEmpty(objlst.billRemarks) || !string.IsNullOrEmpty(outlet.termsNConditions))
+			{
+				brdterandcondition.Visibility = Visibility.Visible;
+				if (!string.IsNullOrEmpty(objlst.billRemarks))
+				{
+					txtremarks.Text = objlst.billRemarks;
+					txtremarks.Visibility = Visibility.Visible;
+				}
+				if (!string.IsNullOrEmpty(outlet.termsNConditions))
+				{
+					txttermandcondition.Text = outlet.termsNConditions;
+					txttermandcondition.Visibility = Visibility.Visible;
+				}
+			}
+			// Bill type 31 is a draft and offers Generate Invoice.
+			if (billType == 31)
+			{
+				brdgenrateinvoice.Visibility = Visibility.Visible;
+			}
+			txtsaletype.Text = CommonFunction.saleInvoiceType(billType);
+			if (billType == 0 || billType == 3 || billType == 8)
+			{
+				txtinvoiceheading.Text = "INVOICE NO";
+			}
+			else if (billType == 9)
+			{
+				txtinvoiceheading.Text = "QUOTATION NO";
+			}
+			else if (billType == 10)
+			{
+				txtinvoiceheading.Text = "ORDER NO";
+			}
+			else if (billType == 11 || billType == 18)
+			{
+				txtinvoiceheading.Text = "DEBIT NOTE No.";
+			}
+			else
+			{
+				txtinvoiceheading.Text = "PROFORMA INVOICE";
+			}
+			txtinoiveno.Text = invoiceNo;
+			// BillDate is stored as text ("dd-MMM-yyyy HH:mm:ss"). A local bill has no due date,
+			// so the bill date is shown as the due date.
+			DateTime billDate = Convert.ToDateTime(objlst.BillDate);
+			txtduedate.Text = string.Format("{0:dd-MMM-yyyy}", billDate);
+			txtdate.Text = string.Format(billType != 10 ? "{0:dd-MMM-yyyy}" : "{0:dd-MMM-yyyy HH:mm}", billDate);
+			txttime.Text = "Time : " + string.Format("{0:HH:mm}", billDate);
+			txtposid.Text = "POS id: " + objlst.cBy;
+			txtraisedby.Text = "Entered By : " + Settings.Default.Name;
+
+			decimal ttBilAmt = Convert.ToDecimal(objlst.ttBilAmt);
+			decimal payAmt = Convert.ToDecimal(objlst.payAmt);
+			decimal paidAmt = Convert.ToDecimal(objlst.paidAmt);
+			decimal tdsAmt = Convert.ToDecimal(objlst.tdsAmt);
+			decimal tdsPer = Convert.ToDecimal(objlst.tdsPer);
+			txtdueamt.Text = string.Format("{0:#,#}", ttBilAmt);
+			txtpaybleAmt.Text = ttBilAmt.ToString("0.00");
+			txtamtword.Text = CommonFunction.ConvertMyDecimalword(ttBilAmt).Trim() + " Rupees Only";
+			txtamtpayble.Text = "Amount Payable : " + (payAmt > 0 ? payAmt : ttBilAmt).ToString("0.00");
+			txtpaidAmt.Text = "Paid Amount: " + paidAmt.ToString("0.00");
+			txtblanceamt.Text = "Balance Due: " + (ttBilAmt - paidAmt).ToString("0.00");
+			// A local bill always carries its one receipt, so as in InvoiceDetails only the
+			// balance shows, except for returns, debit notes and credit notes.
+			if (billType != 29 && billType != 11 && billType != 18 && billType != 24)
+			{
+				txtpaidAmt.Visibility = Visibility.Collapsed;
+			}
+			if (tdsAmt > 0)
+			{
+				txttdsAmt.Text = "TDS Deductions" + (tdsPer > 0 ? "(" + tdsPer.ToString("G29") + "%)" : "") + ": " + tdsAmt.ToString("G29");
+			}
+		}
+
+		/// <summary>
+		/// Fills the buyer block from the bill's customer and party fields and the ship-to block
+		/// from its delivery address, then collapses every line left empty.
+		/// </summary>
+		private void FilladdressCustomer()
+		{
+			bool isReturn = objlst.billType == "11" || objlst.billType == "18";
+			string name = !string.IsNullOrEmpty(objlst.keyCmpName) ? objlst.keyCmpName : objlst.customerName;
+			txtbuyertype.Text = isReturn ? "Seller" : "Bill to";
+			txtbuyername.Text = name;
+			txtbuyeraddress1.Text = objlst.keyCmpAdress;
+			txtbuyeraddress2.Text = (string.IsNullOrEmpty(objlst.keyCmpLocation) ? "" : objlst.keyCmpLocation + ", ") + objlst.keyCmpCity;
+			if (!string.IsNullOrEmpty(objlst.keyCmpState))
+			{
+				txtbuyeraddress3.Text = objlst.keyCmpState + " - " + objlst.keyCmpPincode + (string.IsNullOrEmpty(objlst.gstNo) ? "" : ", State Code -" + objlst.gstNo);
+			}
+			// A mobile of exactly "Cash" is not shown.
+			if (!string.IsNullOrEmpty(objlst.customerMobile) && objlst.customerMobile != "Cash")
+			{
+				txtbuyermobile.Text = "Mobile : " + (string.IsNullOrEmpty(objlst.countryCode) ? "" : objlst.countryCode + "-") + objlst.customerMobile;
+			}
+			if (!string.IsNullOrEmpty(objlst.customerEmail))
+			{
+				txtbuyeremail.Text = "E - Mail : " + objlst.customerEmail;
+			}
+			// The delivery address is saved only for a bill marked for delivery.
+			if (!string.IsNullOrEmpty(objlst.DelAddress))
+			{
+				txtshiptotype.Text = isReturn ? "Seller" : "Ship to";
+				txtshiptoName.Text = name;
+				txtshipaddress1.Text = objlst.DelAddress;
+				txtshipaddress2.Text = objlst.DelCity;
+				txtshipaddress3.Text = objlst.DelState + " - " + objlst.DelPincode;
+				txtshipMobile.Text = txtbuyermobile.Text;
+				txtshipEmail.Text = txtbuyeremail.Text;
+			}
+			foreach (TextBlock line in new TextBlock[] { txtbuyeraddress1, txtbuyeraddress2, txtbuyeraddress3, txtbuyermobile, txtbuyeremail, txtshipaddress1, txtshipaddress2, txtshipaddress3, txtshipMobile, txtshipEmail })
+			{
+				if (string.IsNullOrEmpty(line.Text))
+				{
+					line.Visibility = Visibility.Collapsed;
+				}
+			}
+		}
+
+		/// <summary>
+		/// No code turns a draft into an invoice; the handler is empty, as in InvoiceDetails.
+		/// </summary>
+		private void Button_Click_genrateinvoice(object sender, RoutedEventArgs e)
+		{
+		}
+
+		private void PrintSimpleTextButton_Click(object sender, RoutedEventArgs e)
+		{
+			PrintInvoice(grdprint, true);
+		}
+
+		/// <summary>
+		/// Prints an invoice area (grdprint here and in InvoiceDetails). With askPrinter the
+		/// printer dialog picks the printer and cancelling it prints nothing; otherwise the
+		/// default printer is used.
+		/// </summary>
+		internal static void PrintInvoice(Visual area, bool askPrinter)
+		{
+			try
+			{
+				PrintDialog printDialog = new PrintDialog();
+				if (!askPrinter || printDialog.ShowDialog() == true)
+				{
+					printDialog.PrintVisual(area, "Invoice");
+				}
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(ex.Message);
+			}
+		}
+
 		private void FillProduct()
 		{
 			objPrdLst = new List<billingProductNTB>();

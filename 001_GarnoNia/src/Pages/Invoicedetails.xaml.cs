@@ -132,8 +132,7 @@ namespace GarnoNia.Pages
 
         private void PrintSimpleTextButton_Click(object sender, RoutedEventArgs e)
         {
-
-            
+            InvoiceViewOffline.PrintInvoice(grdprint, true);
         }
 
         private void Button_Click_sendEmail(object sender, RoutedEventArgs e)
