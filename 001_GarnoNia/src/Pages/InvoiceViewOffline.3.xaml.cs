@@ -119,7 +119,7 @@ namespace GarnoNia.Pages
             }
             string tempTotalAmt = "0";
             // The bill's gold weight is the Finedec sum over products with a non-empty name.
-            tempTotalAmt = Common.CommonFunction.RoundDecimal(objPrdLst.Where(d => d.name != "" && d.name != null).Sum(d => d.Finedec));
+            tempTotalAmt = CommonFunction.RoundDecimal(objPrdLst.Where(d => d.name != "" && d.name != null).Sum(d => d.Finedec));
             txtbilltotalgoldwt.Text = tempTotalAmt.ToString();
             // Rows with Paymode "Cash" or RateOn "Cash" count as cash. Every other row counts as
             // bank in the next line, including metal rows with a non-cash RateOn. Both sums round
@@ -129,13 +129,13 @@ namespace GarnoNia.Pages
             txttotalBankPaid.Text = Math.Round(objpModeJsn.Where(d => (d.Paymode != "Cash" && d.RateOn != "Cash")).Sum(d => d.TotalAmt), 0).ToString();
             // Metal paid is the sum of Fine over rows whose Paymode matches exactly. Any other
             // spelling goes unpaid here.
-            tempTotalAmt = Common.CommonFunction.RoundDecimal(objpModeJsn.Where(d => d.Paymode == "Gold Metal").Sum(d => d.Fine));
+            tempTotalAmt = CommonFunction.RoundDecimal(objpModeJsn.Where(d => d.Paymode == "Gold Metal").Sum(d => d.Fine));
             txttotalGoldPaid.Text = tempTotalAmt;
 
-            tempTotalAmt = Common.CommonFunction.RoundDecimal(objpModeJsn.Where(d => d.Paymode == "Silver Metal").Sum(d => d.Fine));
+            tempTotalAmt = CommonFunction.RoundDecimal(objpModeJsn.Where(d => d.Paymode == "Silver Metal").Sum(d => d.Fine));
             txttotalSilverPaid.Text = tempTotalAmt;
 
-            tempTotalAmt = Common.CommonFunction.RoundDecimal(objpModeJsn.Where(d => d.Paymode == "Platinum Metal").Sum(d => d.Fine));
+            tempTotalAmt = CommonFunction.RoundDecimal(objpModeJsn.Where(d => d.Paymode == "Platinum Metal").Sum(d => d.Fine));
             txttotalPlatinumPaid.Text = tempTotalAmt;
 
             decimal Totalamt = 0;
@@ -146,23 +146,23 @@ namespace GarnoNia.Pages
             // Each figure is read back from its text box and left at zero when the text is not a
             // decimal. The silver and platinum bill weights come from boxes this method does not
             // fill.
-            if (Common.CommonFunction.IsDecimal(txtbilltotalAmt.Text))
+            if (CommonFunction.IsDecimal(txtbilltotalAmt.Text))
             {
                 CashAmt = Convert.ToDecimal(txtbilltotalAmt.Text);
             }
-            if (Common.CommonFunction.IsDecimal(txtbilltotalBank.Text))
+            if (CommonFunction.IsDecimal(txtbilltotalBank.Text))
             {
                 Totalamt = Convert.ToDecimal(txtbilltotalBank.Text);
             }
-            if (Common.CommonFunction.IsDecimal(txtbilltotalgoldwt.Text))
+            if (CommonFunction.IsDecimal(txtbilltotalgoldwt.Text))
             {
                 billtotalwt = Convert.ToDecimal(txtbilltotalgoldwt.Text);
             }
-            if (Common.CommonFunction.IsDecimal(txtbilltotalsilverwt.Text))
+            if (CommonFunction.IsDecimal(txtbilltotalsilverwt.Text))
             {
                 billtotalsilverwt = Convert.ToDecimal(txtbilltotalsilverwt.Text);
             }
-            if (Common.CommonFunction.IsDecimal(txtbilltotalplatinumwt.Text))
+            if (CommonFunction.IsDecimal(txtbilltotalplatinumwt.Text))
             {
                 billtotalplatinumwt = Convert.ToDecimal(txtbilltotalplatinumwt.Text);
             }
@@ -173,23 +173,23 @@ namespace GarnoNia.Pages
             decimal paidwt = 0;
             decimal paidsilverwt = 0;
             decimal paidplatinumwt = 0;
-            if (Common.CommonFunction.IsDecimal(txttotalAmtPaid.Text))
+            if (CommonFunction.IsDecimal(txttotalAmtPaid.Text))
             {
                 paidcash = Convert.ToDecimal(txttotalAmtPaid.Text);
             }
-            if (Common.CommonFunction.IsDecimal(txttotalBankPaid.Text))
+            if (CommonFunction.IsDecimal(txttotalBankPaid.Text))
             {
                 paidbank = Convert.ToDecimal(txttotalBankPaid.Text);
             }
-            if (Common.CommonFunction.IsDecimal(txttotalGoldPaid.Text))
+            if (CommonFunction.IsDecimal(txttotalGoldPaid.Text))
             {
                 paidwt = Convert.ToDecimal(txttotalGoldPaid.Text);
             }
-            if (Common.CommonFunction.IsDecimal(txttotalSilverPaid.Text))
+            if (CommonFunction.IsDecimal(txttotalSilverPaid.Text))
             {
                 paidsilverwt = Convert.ToDecimal(txttotalSilverPaid.Text);
             }
-            if (Common.CommonFunction.IsDecimal(txttotalPlatinumPaid.Text))
+            if (CommonFunction.IsDecimal(txttotalPlatinumPaid.Text))
             {
                 paidplatinumwt = Convert.ToDecimal(txttotalPlatinumPaid.Text);
             }

@@ -23,9 +23,6 @@ namespace GarnoNia.Pages
 		/// </summary>
 		private void FillGridTaxwithHSN()
 		{
-			grdhsn.Visibility = Visibility.Collapsed;
-			lsthsn.Visibility = Visibility.Collapsed;
-			grdtotaltax.Visibility = Visibility.Collapsed;
 			JavaScriptSerializer javaScriptSerializer = new JavaScriptSerializer();
 			objPrdTxs = new List<billingProductTaxsNTB>();
 			// The stored JSON must hold a "json" array. An entry is kept only when productID,

@@ -35,8 +35,9 @@ namespace GarnoNia.Pages
             objrcptPayMod = new List<ReceiptPaymentModeDetails>();
             System.Web.Script.Serialization.JavaScriptSerializer sr = new System.Web.Script.Serialization.JavaScriptSerializer();
             // billPayModJsn is read as an object whose "json" member holds a list of entries with
-            // name, amount, reference and pType.
-            dynamic paymentList = sr.Deserialize<dynamic>(objlst.billPayModJsn);
+            // name, amount, reference and pType. A bill without split payment lines saves it
+            // empty, and it is then read as an empty list.
+            dynamic paymentList = sr.Deserialize<dynamic>(string.IsNullOrEmpty(objlst.billPayModJsn) ? "{\"json\":[]}" : objlst.billPayModJsn);
 
             foreach (var bil in paymentList["json"])
             {
