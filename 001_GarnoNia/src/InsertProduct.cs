@@ -22,7 +22,10 @@ namespace GarnoNia
         static BackgroundWorker _backgroundWorker1;
 
 
-        public static void BackgroundWorkerForm()
+        /// <summary>
+        /// completed, when given, runs on the caller's thread once the upload has ended.
+        /// </summary>
+        public static void BackgroundWorkerForm(RunWorkerCompletedEventHandler completed = null)
         {
             try
             {
@@ -30,6 +33,10 @@ namespace GarnoNia
                 // run alongside one still in progress.
                 _backgroundWorker1 = new BackgroundWorker();
                 _backgroundWorker1.DoWork += new DoWorkEventHandler(BackgroundWorker1_DoWork);
+                if (completed != null)
+                {
+                    _backgroundWorker1.RunWorkerCompleted += completed;
+                }
                 _backgroundWorker1.RunWorkerAsync();
             }
             catch (Exception ex)

@@ -122,6 +122,8 @@ namespace GarnoNia.Pages
             Properties.Settings.Default.isNarationAllowed = objLogin.isNarationAllowed.ToString();
             Properties.Settings.Default.isEditRate = objLogin.isEditRateOn;
             Properties.Settings.Default.Save();
+            // Closed only after billing is shown, so the application does not shut down in between.
+            new BillingHost(1).Show();
             this.Close();
         }
     }

@@ -1122,9 +1122,27 @@ namespace GarnoNia.Pages
             }
         }
 
+        /// <summary>
+        /// A percentage deduction's rupee box is read-only and follows its percentage of the
+        /// payable amount; CalculateAllPrice calls this again whenever the payable changes.
+        /// </summary>
         private void textBox_TextChangedDeduction(object sender, TextChangedEventArgs e)
         {
-
+            try
+            {
+                decimal payable = CommonFunction.IsDecimal(txtamtpayble.Text) ? Convert.ToDecimal(txtamtpayble.Text) : 0;
+                if (txtdeduction1value.IsReadOnly)
+                {
+                    txtdeduction1value.Text = CommonFunction.IsDecimal(txtdeduction1per.Text) ? CommonFunction.RoundDecimal(payable * Convert.ToDecimal(txtdeduction1per.Text) / 100) : "0";
+                }
+                if (txtdeduction2value.IsReadOnly)
+                {
+                    txtdeduction2value.Text = CommonFunction.IsDecimal(txtdeduction2per.Text) ? CommonFunction.RoundDecimal(payable * Convert.ToDecimal(txtdeduction2per.Text) / 100) : "0";
+                }
+            }
+            catch (Exception ex)
+            {
+            }
         }
 
 

@@ -292,9 +292,16 @@ namespace GarnoNia.Pages
                 txtclickupload.Visibility = Visibility.Hidden;
                 txtpending.Visibility = Visibility.Hidden;
                 pgruploading.Visibility = Visibility.Visible;
-                // The upload links are hidden and the spinner shown before the upload worker
-                // starts.
-                InsertProduct.BackgroundWorkerForm();
+                // The upload links are hidden and the spinner shown while the upload worker runs;
+                // afterwards they come back if bills are still pending.
+                InsertProduct.BackgroundWorkerForm((s, a) =>
+                {
+                    int pending = objSql.getPendingOrdersCount();
+                    pgruploading.Visibility = Visibility.Hidden;
+                    txtpending.Text = "Pending Upload: " + pending;
+                    txtpending.Visibility = pending > 0 ? Visibility.Visible : Visibility.Hidden;
+                    txtclickupload.Visibility = txtpending.Visibility;
+                });
             }
             catch (Exception dd)
             {

@@ -1077,15 +1077,21 @@ namespace GarnoNia.Pages
         }
 
         /// <summary>
-        /// Swaps the pending-upload icon and count for a progress indicator before the upload
-        /// starts.
+        /// Swaps the pending-upload icon and count for a progress indicator while the upload runs,
+        /// then shows them again with the count of bills still pending.
         /// </summary>
         private void Button_Click_synPendinguppload(object sender, RoutedEventArgs e)
         {
             imgpending.Visibility = Visibility.Collapsed;
             pgrsyncpending.Visibility = Visibility.Visible;
             txtpendingupload.Visibility = Visibility.Collapsed;
-            InsertProduct.BackgroundWorkerForm();
+            InsertProduct.BackgroundWorkerForm((s, a) =>
+            {
+                txtpendingupload.Text = objSql.getPendingOrdersCount() + "";
+                pgrsyncpending.Visibility = Visibility.Collapsed;
+                imgpending.Visibility = Visibility.Visible;
+                txtpendingupload.Visibility = Visibility.Visible;
+            });
         }
 
         /// <summary>

@@ -338,6 +338,7 @@ namespace GarnoNia.Pages
             decimal BillAmt = Math.Round((decimal)mData.Where(d => d.ItemName != "" && d.ItemName != null).Sum(d => d.BillAmt), 0);
             txtbilltotalgoldwt.Text = Fine.ToString();
             txtamtpayble.Text = BillAmt.ToString();
+            textBox_TextChangedDeduction(null, null);
             txtbilltotalBank.Text = "";
             txtbilltotalAmt.Text = "";
             // For an Estimate the whole payable goes into the amount box. For any other bill type
