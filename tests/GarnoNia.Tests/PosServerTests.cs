@@ -118,6 +118,18 @@ namespace GarnoNia.Tests
         }
 
         [Fact]
+        public void FirstProductPullWithoutASyncDateReplacesWhatTheStoreHeld()
+        {
+            var db = new DbConnection(0);
+            db.AddBuyerCompanyShipmentTB(new List<BuyerCompanyShipmentTBPL> { new BuyerCompanyShipmentTBPL { sr = 999, outletName = "Gone Traders", CustMobile = "9000000999" } }, 0);
+
+            SyncProduct.BackgroundWorker1_DoWork(null, new DoWorkEventArgs(null));
+
+            Assert.Empty(db.getBuyerCompanyShipmentTB("Gone Traders"));
+            Assert.Single(db.getBuyerCompanyShipmentTB("Vora Traders"));
+        }
+
+        [Fact]
         public void OutletSyncStoresTheOutletAndItsDeductions()
         {
             SyncOutletDetails.BackgroundWorker1_DoWork(null, new DoWorkEventArgs(null));
