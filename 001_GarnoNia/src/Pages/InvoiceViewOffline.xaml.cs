@@ -37,6 +37,11 @@ namespace GarnoNia.Pages
 			}
 			try
 			{
+				// A saved bill holds its net amount as text; the HSN total reads NetAmount.
+				if (CommonFunction.IsDecimal(objlst.netAmt))
+				{
+					objlst.NetAmount = Convert.ToDecimal(objlst.netAmt);
+				}
 				Filladdress(invoiceNo);
 				FilladdressCustomer();
 				// FillProduct sets the discount totals that ShowProdcutTaxes reads, and the HSN
