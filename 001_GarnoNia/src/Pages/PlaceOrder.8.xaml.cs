@@ -364,9 +364,9 @@ namespace GarnoNia.Pages
 
             stkcanceladdressnew.MouseLeftButtonUp += Button_Click_addressNewcancel;
             txtMobileNew.PreviewTextInput += NumberValidationTextBox;
-            // Here the state box uses MouseLeftButtonUp, unlike txtsate's PreviewMouseDown; a
-            // TextBox handles mouse-down itself and may stop this bubbling event from arriving.
-            txtstate.MouseLeftButtonUp += Button_Click_OpenState;
+            // Here the state box uses PreviewMouseLeftButtonUp, unlike txtsate's PreviewMouseDown: a
+            // TextBox marks its own mouse-up handled, so the bubbling MouseLeftButtonUp never arrives.
+            txtstate.PreviewMouseLeftButtonUp += Button_Click_OpenState;
             txtPincodeNew.PreviewTextInput += NumberValidationTextBox;
             btnaddadrress.Click += Button_Click_SubmitAddAddress;
 
