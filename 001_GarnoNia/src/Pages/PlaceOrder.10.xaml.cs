@@ -484,36 +484,7 @@ namespace GarnoNia.Pages
         {
             try
             {
-                bool blocked = false;
-                txtDeladdressValidation.Visibility = Visibility.Hidden;
-                txtDelCityValidation.Visibility = Visibility.Hidden;
-                txtDelstateValidation.Visibility = Visibility.Hidden;
-                txtDelPincodeValidation.Visibility = Visibility.Hidden;
-                if (string.IsNullOrEmpty(txtDeladdress.Text))
-                {
-                    txtDeladdressValidation.Text = "Enter Delivery Address";
-                    txtDeladdressValidation.Visibility = Visibility.Visible;
-                    blocked = true;
-                }
-                if (string.IsNullOrEmpty(txtDelCity.Text))
-                {
-                    txtDelCityValidation.Text = "Enter Delivery City";
-                    txtDelCityValidation.Visibility = Visibility.Visible;
-                    blocked = true;
-                }
-                if (string.IsNullOrEmpty(chkDelState.Text) || chkDelState.Text == "Select State")
-                {
-                    txtDelstateValidation.Text = "Enter Delivery State";
-                    txtDelstateValidation.Visibility = Visibility.Visible;
-                    blocked = true;
-                }
-                if (string.IsNullOrEmpty(txtDelPincode.Text))
-                {
-                    txtDelPincodeValidation.Text = "Enter Delivery Pin Code";
-                    txtDelPincodeValidation.Visibility = Visibility.Visible;
-                    blocked = true;
-                }
-                if (blocked)
+                if (DeliveryAddressMissing())
                 {
                     return;
                 }

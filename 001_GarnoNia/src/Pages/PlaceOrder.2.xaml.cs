@@ -332,36 +332,7 @@ namespace GarnoNia.Pages
                     bool? isDelivery = chkadddelivery.IsChecked;
                     if (isDelivery == true)
                     {
-                        bool blocked = false;
-                        txtDeladdressValidation.Visibility = Visibility.Hidden;
-                        txtDelCityValidation.Visibility = Visibility.Hidden;
-                        txtDelstateValidation.Visibility = Visibility.Hidden;
-                        txtDelPincodeValidation.Visibility = Visibility.Hidden;
-                        if (string.IsNullOrEmpty(txtDeladdress.Text))
-                        {
-                            txtDeladdressValidation.Text = "Enter Delivery Address";
-                            txtDeladdressValidation.Visibility = Visibility.Visible;
-                            blocked = true;
-                        }
-                        if (string.IsNullOrEmpty(txtDelCity.Text))
-                        {
-                            txtDelCityValidation.Text = "Enter Delivery City";
-                            txtDelCityValidation.Visibility = Visibility.Visible;
-                            blocked = true;
-                        }
-                        if (string.IsNullOrEmpty(chkDelState.Text) || chkDelState.Text == "Select State")
-                        {
-                            txtDelstateValidation.Text = "Enter Delivery State";
-                            txtDelstateValidation.Visibility = Visibility.Visible;
-                            blocked = true;
-                        }
-                        if (string.IsNullOrEmpty(txtDelPincode.Text))
-                        {
-                            txtDelPincodeValidation.Text = "Enter Delivery Pin Code";
-                            txtDelPincodeValidation.Visibility = Visibility.Visible;
-                            blocked = true;
-                        }
-                        if (blocked == true)
+                        if (DeliveryAddressMissing())
                         {
                             this.IsHitTestVisible = false;
                             this.Opacity = 0.5;
@@ -852,6 +823,43 @@ namespace GarnoNia.Pages
             catch (Exception ex)
             {
             }
+        }
+
+        /// <summary>
+        /// Shows a message beside each empty delivery field; true when any is missing.
+        /// </summary>
+        private bool DeliveryAddressMissing()
+        {
+            bool blocked = false;
+            txtDeladdressValidation.Visibility = Visibility.Hidden;
+            txtDelCityValidation.Visibility = Visibility.Hidden;
+            txtDelstateValidation.Visibility = Visibility.Hidden;
+            txtDelPincodeValidation.Visibility = Visibility.Hidden;
+            if (string.IsNullOrEmpty(txtDeladdress.Text))
+            {
+                txtDeladdressValidation.Text = "Enter Delivery Address";
+                txtDeladdressValidation.Visibility = Visibility.Visible;
+                blocked = true;
+            }
+            if (string.IsNullOrEmpty(txtDelCity.Text))
+            {
+                txtDelCityValidation.Text = "Enter Delivery City";
+                txtDelCityValidation.Visibility = Visibility.Visible;
+                blocked = true;
+            }
+            if (string.IsNullOrEmpty(chkDelState.Text) || chkDelState.Text == "Select State")
+            {
+                txtDelstateValidation.Text = "Enter Delivery State";
+                txtDelstateValidation.Visibility = Visibility.Visible;
+                blocked = true;
+            }
+            if (string.IsNullOrEmpty(txtDelPincode.Text))
+            {
+                txtDelPincodeValidation.Text = "Enter Delivery Pin Code";
+                txtDelPincodeValidation.Visibility = Visibility.Visible;
+                blocked = true;
+            }
+            return blocked;
         }
     }
 
