@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
@@ -82,13 +83,9 @@ namespace GarnoNia.Tests
 
         public void Dispose() => store.Dispose();
 
-        [Fact]
-        public void UploadedBillLeavesTheStoreAndItsBuyerComesBackFromTheServer()
+        /// <summary>A one-line sale to the buyer Rao Sons, as the billing page saves it.</summary>
+        static int SaveBill(DbConnection db, string invoiceNo, string token)
         {
-            var db = new DbConnection(0);
-            string user = Properties.Settings.Default.Userid;
-            // A new customer is kept offline (sr 0) until the bill that brings it is uploaded.
-            db.InsertBuyerCompanyShipmentOfflineTB("Rao Sons", "1 MG Road", "India", "Maharashtra", "Pune", "", "", "411001", "", "Sanjay Rao", "9900000001", "");
             string lines = JsonConvert.SerializeObject(new prodtJsnJewellery
             {
                 json = new List<billingProductJewelleryPL>
@@ -100,21 +97,57 @@ namespace GarnoNia.Tests
                 },
             });
             string taxes = JsonConvert.SerializeObject(new allTaxJsn { json = new List<billingTaxesJsonCls> { new billingTaxesJsonCls { taxName = "CGST", taxPer = "1.5", taxAmt = "382.65", taxType = "1" } } });
-            Assert.True(db.AddBillingTB("", "Sanjay Rao", "91", "9900000001", "", "Rao Sons", "1 MG Road", "", "Pune", "Maharashtra", "India", "411001", "",
-                "25510", "25765", "25765", "3.00", "765.3", "0", "25765", "", "0", "0", "25510", "20261213120000123", "0", "2", "8", user, "201", "", "1",
-                Properties.Settings.Default.Loginkey, lines, "{\"json\":[]}", taxes, "", "", "", "", "", "13-Dec-2026 12:00:00", "", "") > 0);
+            return db.AddBillingTB("", "Sanjay Rao", "91", "9900000001", "", "Rao Sons", "1 MG Road", "", "Pune", "Maharashtra", "India", "411001", "",
+                "25510", "25765", "25765", "3.00", "765.3", "0", "25765", "", "0", "0", "25510", invoiceNo, "0", "2", "8", Properties.Settings.Default.Userid, "201", "", "1",
+                token, lines, "{\"json\":[]}", taxes, "", "", "", "", "", "13-Dec-2026 12:00:00", "", "");
+        }
+
+        /// <summary>
+        /// An accepted upload starts the product sync on its own worker; waiting for it keeps it
+        /// from writing into the next test's store.
+        /// </summary>
+        static void WaitForProductSync()
+        {
+            var worker = (BackgroundWorker)typeof(SyncProduct).GetField("_backgroundWorker1", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            for (int i = 0; i < 100 && worker.IsBusy; i++)
+                Thread.Sleep(200);
+        }
+
+        [Fact]
+        public void UploadedBillLeavesTheStoreAndItsBuyerComesBackFromTheServer()
+        {
+            var db = new DbConnection(0);
+            // A new customer is kept offline (sr 0) until the bill that brings it is uploaded.
+            db.InsertBuyerCompanyShipmentOfflineTB("Rao Sons", "1 MG Road", "India", "Maharashtra", "Pune", "", "", "411001", "", "Sanjay Rao", "9900000001", "");
+            Assert.True(SaveBill(db, "20261213120000123", Properties.Settings.Default.Loginkey) > 0);
 
             InsertProduct.BackgroundWorker1_DoWork(null, new DoWorkEventArgs(null));
 
             Assert.Equal(0, db.getPendingOrdersCount());
-            // The product sync that the upload starts runs on its own worker; staff are its last write.
-            for (int i = 0; i < 100 && db.getEmpLoyeeLst("").Count == 0; i++)
-                Thread.Sleep(200);
+            WaitForProductSync();
             var buyers = db.getBuyerCompanyShipmentTB("Rao Sons");
             var buyer = Assert.Single(buyers);
             Assert.True(buyer.sr > 0);
             Assert.Equal("Sanjay Rao", buyer.CustName);
             Assert.Equal("9900000001", buyer.CustMobile);
+        }
+
+        [Fact]
+        public void RefusedBillStaysPendingWhileOneTheServerAlreadyHoldsIsDropped()
+        {
+            var db = new DbConnection(0);
+            SaveBill(db, "20261213130000002", Properties.Settings.Default.Loginkey);
+            InsertProduct.BackgroundWorker1_DoWork(null, new DoWorkEventArgs(null));
+            WaitForProductSync();
+            // Saved again, as after an upload whose reply was lost: "already exists" counts as
+            // accepted, while a bill the server refuses stays for the next try.
+            SaveBill(db, "20261213130000002", Properties.Settings.Default.Loginkey);
+            SaveBill(db, "20261213130000001", "not-a-token");
+
+            InsertProduct.BackgroundWorker1_DoWork(null, new DoWorkEventArgs(null));
+            WaitForProductSync();
+
+            Assert.Equal("20261213130000001", Assert.Single(db.getPendingOrders("")).InvoiceNo);
         }
 
         [Fact]
