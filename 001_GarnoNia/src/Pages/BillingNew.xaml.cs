@@ -110,37 +110,7 @@ namespace GarnoNia.Pages
 
                         if (chkadddelivery.IsChecked == true)
                         {
-                            bool error = false;
-
-                            if (String.IsNullOrEmpty(txtDeladdress.Text))
-                            {
-                                txtDeladdressValidation.Text = "Enter Delivery Address";
-                                txtDeladdressValidation.Visibility = Visibility.Visible;
-                                error = true;
-                            }
-
-                            if (String.IsNullOrEmpty(txtDelCity.Text))
-                            {
-                                txtDelCityValidation.Text = "Enter Delivery City";
-                                txtDelCityValidation.Visibility = Visibility.Visible;
-                                error = true;
-                            }
-
-                            if (String.IsNullOrEmpty(chkDelState.Text) || chkDelState.Text == "Select State")
-                            {
-                                txtDelstateValidation.Text = "Enter Delivery State";
-                                txtDelstateValidation.Visibility = Visibility.Visible;
-                                error = true;
-                            }
-
-                            if (String.IsNullOrEmpty(txtDelPincode.Text))
-                            {
-                                txtDelPincodeValidation.Text = "Enter Delivery Pin Code";
-                                txtDelPincodeValidation.Visibility = Visibility.Visible;
-                                error = true;
-                            }
-
-                            if (error == true)
+                            if (DeliveryAddressMissing())
                             {
                                 // Dimming the page and turning off hit testing makes the open
                                 // popup act like a modal dialog. Every cancel handler turns both
