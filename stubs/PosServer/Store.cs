@@ -374,7 +374,7 @@ public class Store
             return new
             {
                 sr = i + 1, invoiceSr = b.sr, name = l.productName, l.narration, qty = Dec(l.qty), grossAmt = gross, netAmt = Dec(l.NetAmt),
-                netRate = Dec(l.rat), HsnSac = l.hsnSac, ttTaxPer = Dec(l.ttTxPer), ttTaxAmt = Dec(l.ttTxAmt), productID = (int)Dec(l.productID),
+                netRate = Dec(l.NetAmt), HsnSac = l.hsnSac, ttTaxPer = Dec(l.ttTxPer), ttTaxAmt = Dec(l.ttTxAmt), productID = (int)Dec(l.productID),
                 l.unit, disPer = Dec(l.disPer), disAmt = Dec(l.disAmt), MRPdisAmt = Dec(l.disPer) > 0 ? gross * Dec(l.disPer) / 100 : 0,
                 isOthChrgs = 0, ProductCode = string.IsNullOrEmpty(l.stkRefSr) ? l.ProductCode : l.stkRefSr, isComboPrd = false,
                 itemCode = product?.ProductCode ?? "", ImgUrl = product?.ImgThumUrl ?? "", tagNumber = l.ProductCode,

@@ -506,7 +506,7 @@ namespace GarnoNia.Pages
                             objGstPrdtTax.taxPer = CommonFunction.RoundDecimal(mData[i].CGST);
                             objGstPrdtTax.taxAmt = (mData[i].CGSTAmt).ToString();
                             objGstPrdtTax.qty = "1";
-                            objGstPrdtTax.netRate = mData[i].NetAmt.ToString();
+                            objGstPrdtTax.netRate = mData[i].NetAmt.ToString("0.00");
                             objGstPrdtTax.disPer = "0";
 
                             prodttaxJson.json.Add(objGstPrdtTax);
@@ -524,7 +524,7 @@ namespace GarnoNia.Pages
                             objGstPrdtTax.taxPer = CommonFunction.RoundDecimal(mData[i].SGST);
                             objGstPrdtTax.taxAmt = (mData[i].SGSTAmt).ToString();
                             objGstPrdtTax.qty = "1";
-                            objGstPrdtTax.netRate = mData[i].NetAmt.ToString();
+                            objGstPrdtTax.netRate = mData[i].NetAmt.ToString("0.00");
                             objGstPrdtTax.disPer = "0";
 
                             prodttaxJson.json.Add(objGstPrdtTax);
@@ -541,7 +541,7 @@ namespace GarnoNia.Pages
                             objGstPrdtTax.taxPer = CommonFunction.RoundDecimal(mData[i].IGST);
                             objGstPrdtTax.taxAmt = (mData[i].IGSTAmt).ToString();
                             objGstPrdtTax.qty = "1";
-                            objGstPrdtTax.netRate = mData[i].NetAmt.ToString();
+                            objGstPrdtTax.netRate = mData[i].NetAmt.ToString("0.00");
                             objGstPrdtTax.disPer = "0";
 
                             prodttaxJson.json.Add(objGstPrdtTax);
@@ -1093,22 +1093,41 @@ namespace GarnoNia.Pages
         }
 
         /// <summary>
-        /// A percentage deduction's rupee box is read-only and follows its percentage of the
-        /// payable amount; CalculateAllPrice calls this again whenever the payable changes.
+        /// A percentage deduction's rupee box is read-only and follows its percentage of the bill
+        /// total. The payable is the bill total less both deductions, rounded to whole rupees as
+        /// the bill total is, and the amount or bank box and the payment mode figures follow it.
+        /// CalculateAllPrice calls this again whenever the bill total changes.
         /// </summary>
         private void textBox_TextChangedDeduction(object sender, TextChangedEventArgs e)
         {
             try
             {
-                decimal payable = CommonFunction.IsDecimal(txtamtpayble.Text) ? Convert.ToDecimal(txtamtpayble.Text) : 0;
+                decimal billTotal = CommonFunction.IsDecimal(txttotalamt.Text) ? Convert.ToDecimal(txttotalamt.Text) : 0;
                 if (txtdeduction1value.IsReadOnly)
                 {
-                    txtdeduction1value.Text = CommonFunction.IsDecimal(txtdeduction1per.Text) ? CommonFunction.RoundDecimal(payable * Convert.ToDecimal(txtdeduction1per.Text) / 100) : "0";
+                    txtdeduction1value.Text = CommonFunction.IsDecimal(txtdeduction1per.Text) ? CommonFunction.RoundDecimal(billTotal * Convert.ToDecimal(txtdeduction1per.Text) / 100) : "0";
                 }
                 if (txtdeduction2value.IsReadOnly)
                 {
-                    txtdeduction2value.Text = CommonFunction.IsDecimal(txtdeduction2per.Text) ? CommonFunction.RoundDecimal(payable * Convert.ToDecimal(txtdeduction2per.Text) / 100) : "0";
+                    txtdeduction2value.Text = CommonFunction.IsDecimal(txtdeduction2per.Text) ? CommonFunction.RoundDecimal(billTotal * Convert.ToDecimal(txtdeduction2per.Text) / 100) : "0";
                 }
+                decimal deduction1 = CommonFunction.IsDecimal(txtdeduction1value.Text) ? Convert.ToDecimal(txtdeduction1value.Text) : 0;
+                decimal deduction2 = CommonFunction.IsDecimal(txtdeduction2value.Text) ? Convert.ToDecimal(txtdeduction2value.Text) : 0;
+                decimal payable = Math.Round(billTotal - deduction1 - deduction2, 0);
+                txtamtpayble.Text = payable.ToString();
+                // For an Estimate the whole payable goes into the amount box. For any other bill type
+                // it goes into the bank box. Both are cleared first so only one ever shows a figure.
+                txtbilltotalBank.Text = "";
+                txtbilltotalAmt.Text = "";
+                if (txtbilltype.Text == "Estimate")
+                {
+                    txtbilltotalAmt.Text = payable.ToString();
+                }
+                else
+                {
+                    txtbilltotalBank.Text = payable.ToString();
+                }
+                CalculatePaymentMode();
             }
             catch (Exception ex)
             {

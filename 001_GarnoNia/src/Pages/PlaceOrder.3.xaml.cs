@@ -117,6 +117,8 @@ namespace GarnoNia.Pages
                     pgrdeduction.Visibility = Visibility.Collapsed;
                     grdplace.Visibility = Visibility.Visible;
                     objPrdTax = JsonConvert.DeserializeObject<BuyerCompanyShipmentTBPLWinow>(response);
+                    // Stored as the outlet sync stores it, so the offline invoice has its seller block.
+                    objSql.AddMyPartyTB(objPrdTax);
                     TimeSpan timeDifference;
 
                     // The difference is taken the larger-minus-smaller way round, so a local clock

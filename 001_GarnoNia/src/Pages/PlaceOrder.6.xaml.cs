@@ -335,29 +335,16 @@ namespace GarnoNia.Pages
             txttotalamt.Text = Math.Round(mData.Where(d => d.ItemName != "" && d.ItemName != null).Sum(d => d.BillAmt), 0).ToString();
 
             string Fine = CommonFunction.RoundDecimal(mData.Where(d => d.ItemName != "" && d.ItemName != null).Sum(d => d.Fine));
-            decimal BillAmt = Math.Round((decimal)mData.Where(d => d.ItemName != "" && d.ItemName != null).Sum(d => d.BillAmt), 0);
             txtbilltotalgoldwt.Text = Fine.ToString();
-            txtamtpayble.Text = BillAmt.ToString();
+            // The payable is the bill total less the deductions; the amount or bank box and the
+            // payment mode figures follow it.
             textBox_TextChangedDeduction(null, null);
-            txtbilltotalBank.Text = "";
-            txtbilltotalAmt.Text = "";
-            // For an Estimate the whole payable goes into the amount box. For any other bill type
-            // it goes into the bank box. Both are cleared first so only one ever shows a figure.
-            if(txtbilltype.Text == "Estimate") {
-                txtbilltotalAmt.Text = BillAmt.ToString();
-            }
-            else {
-                txtbilltotalBank.Text = BillAmt.ToString();
-            }
 
             txtnetamt.Text = (mData.Where(d => d.ItemName != "" && d.ItemName != null).Sum(d => d.NetAmt)).ToString("0.00");
             txtqty.Text = (mData.Where(d => d.ItemName != "" && d.ItemName != null).Count()).ToString();
             txtcgstamtotal.Text = (mData.Where(d => d.ItemName != "" && d.ItemName != null).Sum(d => d.CGSTAmt)).ToString("0.00");
             txtsgstamtotal.Text = (mData.Where(d => d.ItemName != "" && d.ItemName != null).Sum(d => d.SGSTAmt)).ToString("0.00");
             txtigstamtotal.Text = (mData.Where(d => d.ItemName != "" && d.ItemName != null).Sum(d => d.IGSTAmt)).ToString("0.00");
-            // Payment mode figures are worked out again after every total change, so they follow
-            // the new payable.
-            CalculatePaymentMode();
             
         }
 
