@@ -230,15 +230,20 @@ CREATE TABLE IF NOT EXISTS billingNTB (sr INTEGER PRIMARY KEY AUTOINCREMENT, " +
             {
                 short billType;
                 short.TryParse(b.billType, out billType);
-                List<PaymentModePL> pay = FromJson<payModeJsnJewellery>(b.pModeJsn)?.json ?? new List<PaymentModePL>();
+                // A split bill (pType 22) is paid by the parts of billPayModJsn, any other by paidAmt
+                // under its own pType.
+                List<billingPaymentModeJsonCls> pay = b.pType == "22"
+                    ? FromJson<billingPaymentModeJson>(b.billPayModJsn)?.json ?? new List<billingPaymentModeJsonCls>()
+                    : new List<billingPaymentModeJsonCls> { new billingPaymentModeJsonCls { pType = b.pType, amount = b.paidAmt } };
                 List<billingProductJewelleryPL> lines = FromJson<prodtJsnJewellery>(b.prodtJsn)?.json ?? new List<billingProductJewelleryPL>();
-                Func<string, string> paid = mode => pay.Where(p => p.Paymode == mode).Sum(p => p.TotalAmt).ToString(CultureInfo.InvariantCulture);
+                Func<string, decimal> number = t => { decimal d; return decimal.TryParse(t, NumberStyles.Number, CultureInfo.InvariantCulture, out d) ? d : 0; };
+                Func<string, string> paid = pType => pay.Where(p => p.pType == pType).Sum(p => number(p.amount)).ToString(CultureInfo.InvariantCulture);
                 return new OrderHistoryPL
                 {
                     Sr = 0, InvoiceNo = b.InVoiceNo, BuyerCompany = b.keyCmpName, KeyContact = b.customerName, CreateDate = b.BillDate,
                     Type = CommonFunction.saleInvoiceType(billType), BillAmt = b.ttBilAmt,
-                    BillQt = lines.Sum(l => { decimal q; return decimal.TryParse(l.qty, NumberStyles.Number, CultureInfo.InvariantCulture, out q) ? q : 0; }).ToString(CultureInfo.InvariantCulture),
-                    CashAmt = paid("Cash"), CardAmt = paid("Card"), WalletAmt = paid("Wallet"), BankAmt = paid("Bank")
+                    BillQt = lines.Sum(l => number(l.qty)).ToString(CultureInfo.InvariantCulture),
+                    CashAmt = paid("1"), CardAmt = paid("6"), WalletAmt = paid("21"), BankAmt = paid("26")
                 };
             }).ToList();
         }

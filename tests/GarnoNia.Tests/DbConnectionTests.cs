@@ -24,11 +24,15 @@ namespace GarnoNia.Tests
         {
             string[] v = Enumerable.Range(0, 44).Select(i => "v" + i).ToArray();
             v[5] = company;
+            // Paid by split: 1000 in cash and 250.50 by card; the metal payment grid is not payment.
+            v[0] = "{\"json\":[{\"name\":\"Cash\",\"amount\":\"1000\",\"pType\":\"1\"},{\"name\":\"Card\",\"amount\":\"250.50\",\"pType\":\"6\"}]}";
             v[14] = "1250.50";
+            v[19] = "1250.50";
             v[24] = invoiceNo;
             v[27] = "8";
+            v[31] = "22";
             v[33] = "{\"json\":[{\"qty\":\"2\"},{\"qty\":\"1\"}]}";
-            v[43] = "{\"json\":[{\"Paymode\":\"Cash\",\"TotalAmt\":1000},{\"Paymode\":\"Card\",\"TotalAmt\":250.5}]}";
+            v[43] = "{\"json\":[{\"Paymode\":\"Bank\",\"TotalAmt\":900}]}";
             return v;
         }
 
@@ -54,14 +58,16 @@ namespace GarnoNia.Tests
         {
             string[] bill = Bill("20240105140759123", "Ratna Jewellers");
             Assert.True(Save(bill) > 0);
-            Assert.True(Save(Bill("20240105140800001", "Kiran Gems")) > 0);
+            string[] cashBill = Bill("20240105140800001", "Kiran Gems");
+            cashBill[31] = "1";
+            Assert.True(Save(cashBill) > 0);
             Assert.Equal(2, db.getPendingOrdersCount());
 
             OrderHistoryPL row = Assert.Single(db.getPendingOrders("Ratna"));
             Assert.Equal(0, row.Sr);
             Assert.Equal("20240105140759123", row.InvoiceNo);
             Assert.Equal("Tax Invoice", row.Type);
-            Assert.Equal(new[] { "1250.50", "3", "1000", "250.5", "0", "0" }, new[] { row.BillAmt, row.BillQt, row.CashAmt, row.CardAmt, row.WalletAmt, row.BankAmt });
+            Assert.Equal(new[] { "1250.50", "3", "1000", "250.50", "0", "0" }, new[] { row.BillAmt, row.BillQt, row.CashAmt, row.CardAmt, row.WalletAmt, row.BankAmt });
 
             billingNTB saved = db.getOrderDetails("20240105140759123");
             var parameters = typeof(DbConnection).GetMethod("AddBillingTB").GetParameters();
@@ -87,7 +93,9 @@ namespace GarnoNia.Tests
             db.DeleteInvoice(new List<string> { "20240105140759123" });
             Assert.Equal(1, db.getPendingOrdersCount());
             Assert.Null(db.getOrderDetails("20240105140759123").InVoiceNo);
-            Assert.Equal("Kiran Gems", Assert.Single(db.getPendingOrders("")).BuyerCompany);
+            row = Assert.Single(db.getPendingOrders(""));
+            Assert.Equal("Kiran Gems", row.BuyerCompany);
+            Assert.Equal(new[] { "1250.50", "0", "0", "0" }, new[] { row.CashAmt, row.CardAmt, row.WalletAmt, row.BankAmt });
         }
 
         [Fact]

@@ -96,10 +96,40 @@ namespace GarnoNia.Tests
                         disAmt = "0", disPer = "0", PromoAmt = "0", PromoPer = "0" },
                 },
             });
+            string lineTaxes = JsonConvert.SerializeObject(new prodtTaxJsn { json = new List<billingProductTaxsJsonGstCls> { new billingProductTaxsJsonGstCls { productName = "Gold Ring 22K",
+                productID = "2", hsnSac = "7113", taxName = "CGST", taxPer = "1.5", taxAmt = "382.65", qty = "1", netRate = "25510.00", disPer = "0" } } });
             string taxes = JsonConvert.SerializeObject(new allTaxJsn { json = new List<billingTaxesJsonCls> { new billingTaxesJsonCls { taxName = "CGST", taxPer = "1.5", taxAmt = "382.65", taxType = "1" } } });
             return db.AddBillingTB("", "Sanjay Rao", "91", "9900000001", "", "Rao Sons", "1 MG Road", "", "Pune", "Maharashtra", "India", "411001", "",
                 "25510", "25765", "25765", "3.00", "765.3", "0", "25765", "", "0", "0", "25510", invoiceNo, "0", "2", "8", Properties.Settings.Default.Userid, "201", "", "1",
-                token, lines, "{\"json\":[]}", taxes, "", "", "", "", "", "13-Dec-2026 12:00:00", "", "");
+                token, lines, lineTaxes, taxes, "", "", "", "", "", "13-Dec-2026 12:00:00", "", "");
+        }
+
+        /// <summary>The values of one column, read straight from the store.</summary>
+        static List<string> Column(DbConnection db, string sql)
+        {
+            var values = new List<string>();
+            using (var conn = new SQLiteConnection(db.getOfflineBillingnTB()))
+            {
+                conn.Open();
+                var cmd = conn.CreateCommand();
+                cmd.CommandText = sql;
+                using (var reader = cmd.ExecuteReader())
+                    while (reader.Read())
+                        values.Add(reader.GetValue(0).ToString());
+            }
+            return values;
+        }
+
+        static string Server(string endpoint, params string[] query)
+        {
+            using (var client = new WebClient())
+            {
+                client.QueryString.Add("Userid", Properties.Settings.Default.Userid);
+                client.QueryString.Add("Tokenkey", Properties.Settings.Default.Loginkey);
+                for (int i = 0; i < query.Length; i += 2)
+                    client.QueryString.Add(query[i], query[i + 1]);
+                return client.DownloadString(CommonFunction.BASE_URL + endpoint);
+            }
         }
 
         /// <summary>
@@ -130,6 +160,16 @@ namespace GarnoNia.Tests
             Assert.True(buyer.sr > 0);
             Assert.Equal("Sanjay Rao", buyer.CustName);
             Assert.Equal("9900000001", buyer.CustMobile);
+
+            // The server holds the bill with its total, what was paid and its line; the line's net
+            // rate is its net amount, which the invoice's HSN summary matches with its tax rows.
+            var header = Assert.Single(JsonConvert.DeserializeObject<BillingTBList>(Server("viaGetInvoiceList",
+                "buyerTxt", "20261213120000123", "Billtype", "", "fromDate", "", "toDate", "", "cmd", "")).objBillLst);
+            Assert.Equal(new[] { 25765m, 25765m }, new[] { header.ttBilAmt, header.paidAmt });
+            var invoice = JsonConvert.DeserializeObject<ViewInvoicePL>(Server("viaGetInvoiceDetails", "billID", header.sr.ToString())).objBill;
+            var line = Assert.Single(invoice.objPrds);
+            Assert.Equal("Gold Ring 22K", line.name);
+            Assert.Equal(new[] { 25510m, 25510m, 25510m }, new[] { line.netAmt, line.netRate, Assert.Single(invoice.objPrdTxs).netRate });
         }
 
         [Fact]
@@ -160,6 +200,9 @@ namespace GarnoNia.Tests
 
             Assert.Empty(db.getBuyerCompanyShipmentTB("Gone Traders"));
             Assert.Single(db.getBuyerCompanyShipmentTB("Vora Traders"));
+            Assert.Contains(db.getProductItemList(""), i => i.ItemName == "Gold Ring 22K" && i.ItemSr == 2);
+            Assert.Contains("GR22-0001", Column(db, "SELECT tagNumber FROM ProductTagsTB"));
+            Assert.Contains(db.getEmpLoyeeLst(""), u => u.Name == "Ravi Shah");
         }
 
         [Fact]
@@ -171,17 +214,7 @@ namespace GarnoNia.Tests
             var outlet = db.getMyPartyTB();
             Assert.Equal("Shree Jewellers", outlet.outletName);
             Assert.Equal("Maharashtra", outlet.stateName);
-            var deductions = new List<string>();
-            using (var conn = new SQLiteConnection(db.getOfflineBillingnTB()))
-            {
-                conn.Open();
-                var cmd = conn.CreateCommand();
-                cmd.CommandText = "SELECT taxName FROM myCompanyDeductionTB ORDER BY sr";
-                using (var reader = cmd.ExecuteReader())
-                    while (reader.Read())
-                        deductions.Add(reader.GetString(0));
-            }
-            Assert.Equal(new[] { "Old Gold", "Scheme Discount" }, deductions);
+            Assert.Equal(new[] { "Old Gold", "Scheme Discount" }, Column(db, "SELECT taxName FROM myCompanyDeductionTB ORDER BY sr"));
         }
     }
 }

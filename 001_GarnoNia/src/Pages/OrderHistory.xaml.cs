@@ -293,7 +293,8 @@ namespace GarnoNia.Pages
                 txtpending.Visibility = Visibility.Hidden;
                 pgruploading.Visibility = Visibility.Visible;
                 // The upload links are hidden and the spinner shown while the upload worker runs;
-                // afterwards they come back if bills are still pending.
+                // afterwards they come back if bills are still pending, and the list is fetched
+                // again so uploaded bills show as the server's rows.
                 InsertProduct.BackgroundWorkerForm((s, a) =>
                 {
                     int pending = objSql.getPendingOrdersCount();
@@ -301,6 +302,11 @@ namespace GarnoNia.Pages
                     txtpending.Text = "Pending Upload: " + pending;
                     txtpending.Visibility = pending > 0 ? Visibility.Visible : Visibility.Hidden;
                     txtclickupload.Visibility = txtpending.Visibility;
+                    mData = objSql.getPendingOrders("");
+                    lstproduct.ItemsSource = mData;
+                    download = false;
+                    if (!backgroundWorker1.IsBusy)
+                        backgroundWorker1.RunWorkerAsync();
                 });
             }
             catch (Exception dd)

@@ -5,8 +5,8 @@ namespace GarnoNia.Windows
 {
     /// <summary>
     /// Interaction logic for Settings.xaml: opens the master-data windows (categories, items,
-    /// stamps) and edits the invoice print margin. The side entries open another window and close
-    /// this one, as in Ledger and OrderHistory.
+    /// stamps) and the sync control, and edits the invoice print margin. The side entries open
+    /// another window and close this one, as in Ledger and OrderHistory.
     /// </summary>
     public partial class Settings : Window
     {
@@ -79,6 +79,15 @@ namespace GarnoNia.Windows
         private void Button_Click_StampPrice(object sender, RoutedEventArgs e)
         {
             OpenDialog(new AddStampPurity(2));
+        }
+
+        /// <summary>
+        /// The sync control: categories, products with the outlet, staff and parties from the
+        /// server into the local store.
+        /// </summary>
+        private void Button_Click_Sync(object sender, RoutedEventArgs e)
+        {
+            OpenDialog(new Window { Title = "Sync", Content = new UserControlSyncProduct(), SizeToContent = SizeToContent.WidthAndHeight, WindowStartupLocation = WindowStartupLocation.CenterOwner });
         }
 
         /// <summary>
