@@ -244,7 +244,7 @@ namespace GarnoNia
             int tens = 0;
             int zeros = 0;
             string retStr = string.Empty;
-            string[] placeStr = new string[] {"Ones", "Ten", "Hundred", "Thousand", "Ten Thousand", "Lacs","Tenlacs","Crore","Tencrore"};      
+            string[] placeStr = new string[] {"Ones", "Ten", "Hundred", "Thousand", "Ten Thousand", "Lacs","Tenlacs","Crore","Tencrore","Arab"};      
             // After the reverse, index i holds the digit for place 10^i, so the loop reads from
             // the highest place downward.
             char[] chararr = number.ToString().ToCharArray();
@@ -252,7 +252,8 @@ namespace GarnoNia
             for (int i = chararr.Length - 1; i >= 0; i--)
             {
                 // Even indices above 2 (4, 6, 8) are tens of thousands, tens of lakhs and tens of
-                // crores. They are read together with the digit at i-1.
+                // crores. They are read together with the digit at i-1. Index 9, the ten-digit
+                // amounts up to the cap, is the Arab (a hundred crore), read alone like Thousand.
                 if (i % 2 == 0 && i > 2)
                 {
                     if (int.Parse(chararr[i].ToString()) > 1)

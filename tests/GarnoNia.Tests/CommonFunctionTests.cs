@@ -20,6 +20,9 @@ namespace GarnoNia.Tests
             Assert.Equal("One Lacs Fifty Thousand ", CommonFunction.ConvertMyDecimalword(150000));
             Assert.Equal("Twelve  Crore Thirty Four Lacs Fifty Six Thousand Seven Hundred Eighty Nine ",
                 CommonFunction.ConvertMyDecimalword(123456789));
+            Assert.Equal("One Arab Twenty Three Crore Fourty Five Lacs Sixty Seven Thousand Eight Hundred Fifteen ",
+                CommonFunction.ConvertMyDecimalword(1234567815));
+            Assert.Equal("Two Arab ", CommonFunction.ConvertMyDecimalword(2000000000));
             // Amounts are rounded to whole rupees first (to even at the midpoint).
             Assert.Equal("Two", CommonFunction.ConvertMyDecimalword(2.5m));
         }
