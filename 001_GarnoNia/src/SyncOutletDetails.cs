@@ -59,9 +59,9 @@ namespace GarnoNia
                     BuyerCompanyShipmentTBPLWinow ObjOutlet = JsonConvert.DeserializeObject<BuyerCompanyShipmentTBPLWinow>(res);
                    
                     db.AddMyPartyTB(ObjOutlet);
-                    // Throws if OutletLogo is null. The catch below then skips the deduction step
-                    // as well.
-                    if (ObjOutlet.OutletLogo.Length > 10)
+                    // An outlet without a logo (null) skips the download and still gets its
+                    // deductions stored.
+                    if (ObjOutlet.OutletLogo != null && ObjOutlet.OutletLogo.Length > 10)
                     {
                         string address = ObjOutlet.OutletLogo;
                         string docPath = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);

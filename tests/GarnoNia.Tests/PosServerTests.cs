@@ -208,6 +208,7 @@ namespace GarnoNia.Tests
         [Fact]
         public void OutletSyncStoresTheOutletAndItsDeductions()
         {
+            // The seed's outlet has no logo (null), which must not keep its deductions from the store.
             SyncOutletDetails.BackgroundWorker1_DoWork(null, new DoWorkEventArgs(null));
 
             var db = new DbConnection(0);
