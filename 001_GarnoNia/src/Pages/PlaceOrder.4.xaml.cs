@@ -58,7 +58,6 @@ namespace GarnoNia.Pages
 
                 WebClient client = new WebClient { QueryString = { { "Userid", UserId }, { "Tokenkey", TokenKey }, { "LastSyncDate", LastSyncDate } } };
                 string stringvalue = client.DownloadString(CommonFunction.BASE_URL + "viasyncProductInd");
-                e.Result = stringvalue;
 
                 // A reply of ten characters or fewer is treated as carrying no records. Nothing is
                 // parsed or written, and the completed handler also skips the sync-date update.
@@ -81,6 +80,9 @@ namespace GarnoNia.Pages
                         objSql.AddProductTags(objpl.objTaglist);
                     }
                 }
+                // Set only once the records are stored, so a reply that fails to parse or store
+                // leaves the sync date where it was.
+                e.Result = stringvalue;
             }
             catch (Exception ex)
             {
@@ -92,8 +94,8 @@ namespace GarnoNia.Pages
         {
             try
             {
-                // e.Result is set only after DownloadString returns. If the download or the
-                // parsing throws first, Result is null, ToString throws, and the catch skips the
+                // e.Result is set only after the reply is stored. If the download, the parsing or
+                // the store throws first, Result is null, ToString throws, and the catch skips the
                 // sync-date update. The finally block still restores the spinner and buttons.
                 if (e.Result.ToString().Length > 10)
                 {
@@ -153,7 +155,6 @@ namespace GarnoNia.Pages
                 // fetches the whole list. The stored team sync date is never sent to the server.
                 WebClient client = new WebClient { QueryString = { { "Userid", UserId }, { "Tokenkey", TokenKey }, { "LastSyncDate", "" } } };
                 string stringvalue = client.DownloadString(CommonFunction.BASE_URL + "viasyncEmployee");
-                e.Result = stringvalue;
 
                 if (stringvalue.Length > 10)
                 {
@@ -164,6 +165,7 @@ namespace GarnoNia.Pages
                     }
                     
                 }
+                e.Result = stringvalue;
             }
             catch (Exception ex)
             {
@@ -232,7 +234,6 @@ namespace GarnoNia.Pages
 
                 WebClient client = new WebClient { QueryString = { { "Userid", UserId }, { "Tokenkey", TokenKey }, { "LastSyncDate", LastSyncDate } } };
                 string stringvalue = client.DownloadString(CommonFunction.BASE_URL + "viasyncBuyer");
-                e.Result = stringvalue;
 
                 if (stringvalue.Length > 10)
                 {
@@ -257,6 +258,8 @@ namespace GarnoNia.Pages
                         objSql.AddRefShippingNCmpAdressTB(objpl.objRef, synctype);
                     }
                 }
+                // As for products: the buyer sync date moves only once the reply is stored.
+                e.Result = stringvalue;
             }
             catch (Exception ex)
             {
@@ -346,11 +349,12 @@ namespace GarnoNia.Pages
                     // Server counts are saved locally before the check, so CheckSync compares them
                     // with the offline totals that getSyncTB returns.
                     objSql.InsertSyncTb(Convert.ToInt32(Properties.Settings.Default.Userid), objpl.Product, objpl.Employee, objpl.availableStock, objpl.buyerCount);
-                    if (objpl.isSyncRequired)
+                    if (objpl.isSyncRequired && !backgroundWorkerProduct.IsBusy)
                     {
-                        // When the server flags a required sync, the product worker starts here.
-                        // CheckSync then skips the product check so the same busy worker is not
-                        // started twice, since RunWorkerAsync throws while it is running.
+                        // When the server flags a required sync, the product worker starts here,
+                        // unless a sync started by hand is already running. CheckSync then skips
+                        // the product check so the same busy worker is not started twice, since
+                        // RunWorkerAsync throws while it is running.
                         backgroundWorkerProduct.RunWorkerAsync();
                     }
                     filldata();
@@ -368,8 +372,8 @@ namespace GarnoNia.Pages
         
         /// <summary>
         /// Starts a sync only for the data sets whose server count differs from the local count.
-        /// Each worker is started at most once per call. A worker that is still busy throws, and
-        /// the empty catch swallows that, which also skips the checks that follow it.
+        /// Each worker is started at most once per call; one that is already running is left to
+        /// finish, and the checks that follow it still run.
         /// </summary>
         public void CheckSync(ProductSyncCountPL objpl)
         {
@@ -378,24 +382,24 @@ namespace GarnoNia.Pages
                 var dtPl = objSql.getSyncTB();
                 if (!objpl.isSyncRequired)
                 {
-                    if (objpl.Product != dtPl.ProductOnPos)
+                    if (objpl.Product != dtPl.ProductOnPos && !backgroundWorkerProduct.IsBusy)
                     {
                         backgroundWorkerProduct.RunWorkerAsync();
                     }
                 }
                 // Any difference in employee count, higher or lower, starts a full team download.
-                if (objpl.Employee != dtPl.TotalEmpCount)
+                if (objpl.Employee != dtPl.TotalEmpCount && !backgroundWorkerTeam.IsBusy)
                 {
                     backgroundWorkerTeam.RunWorkerAsync();
                 }
                 // Both branches do the same thing: any buyer count mismatch forces a full party
                 // resync, because a drop in the count can't be fixed by an incremental pull.
-                if (objpl.buyerCount > dtPl.TotalBuyerCountOffline)
+                if (objpl.buyerCount > dtPl.TotalBuyerCountOffline && !backgroundWorkerParty.IsBusy)
                 {
                     SyncAllOutlet = 1;
                     backgroundWorkerParty.RunWorkerAsync();
                 }
-                else if (objpl.buyerCount < dtPl.TotalBuyerCountOffline)
+                else if (objpl.buyerCount < dtPl.TotalBuyerCountOffline && !backgroundWorkerParty.IsBusy)
                 {
                     SyncAllOutlet = 1;
                     backgroundWorkerParty.RunWorkerAsync();

@@ -25,8 +25,8 @@ namespace GarnoNia.Pages
             InitializeComponent();
             objSql = new DbConnection(0);
             // filldata runs before the workers exist, so it only reads the local sync table; it
-            // also loads LastSyncDate and LastSyncDateParty, which decide whether later syncs are
-            // incremental.
+            // also loads LastSyncDate, LastSyncDateTeam and LastSyncDateParty, which decide
+            // whether later syncs are incremental.
             filldata();
             // The count worker is created first and started straight away; the other workers are
             // assigned synchronously right after, before its completion handler can run on the UI
@@ -38,6 +38,7 @@ namespace GarnoNia.Pages
             BackgroundWorkerFormCategory();
         }
         string LastSyncDate = "";
+        string LastSyncDateTeam = "";
         string LastSyncDateParty = "";
         DbConnection objSql;
         int Clicktype;
@@ -48,35 +49,44 @@ namespace GarnoNia.Pages
         private System.ComponentModel.BackgroundWorker backgroundWorkerCategory;
         private void Button_Click_synProductAll(object sender, RoutedEventArgs e)
         {
-            // Clearing both dates makes the product and party syncs ask the server for everything
-            // and rewrite the local tables instead of merging.
+            // Clearing the dates makes the product, team and party syncs ask the server for
+            // everything, and the product and party syncs rewrite the local tables instead of
+            // merging.
             LastSyncDate = "";
+            LastSyncDateTeam = "";
             LastSyncDateParty = "";
             // Clicktype 1 makes the party worker clear LastSyncDateParty again after download,
             // since filldata from a finished product sync may have reloaded a date in between.
             Clicktype = 1;
-            // RunWorkerAsync throws InvalidOperationException if that worker is still busy, so
-            // pressing Sync All during a running sync raises from this handler.
-            backgroundWorkerProduct.RunWorkerAsync();
-            backgroundWorkerParty.RunWorkerAsync();
-            backgroundWorkerTeam.RunWorkerAsync();
+            // A worker already running, from the startup count check or an earlier click, is
+            // left to finish; RunWorkerAsync would throw on it. The same holds for every button.
+            if (!backgroundWorkerProduct.IsBusy)
+                backgroundWorkerProduct.RunWorkerAsync();
+            if (!backgroundWorkerParty.IsBusy)
+                backgroundWorkerParty.RunWorkerAsync();
+            if (!backgroundWorkerTeam.IsBusy)
+                backgroundWorkerTeam.RunWorkerAsync();
         }
         private void Button_Click_synTeam(object sender, RoutedEventArgs e)
         {
-            backgroundWorkerTeam.RunWorkerAsync();
+            if (!backgroundWorkerTeam.IsBusy)
+                backgroundWorkerTeam.RunWorkerAsync();
         }
         private void Button_Click_synCategory(object sender, RoutedEventArgs e)
         {
-            backgroundWorkerCategory.RunWorkerAsync();
+            if (!backgroundWorkerCategory.IsBusy)
+                backgroundWorkerCategory.RunWorkerAsync();
         }
 
         private void Button_Click_synParty(object sender, RoutedEventArgs e)
         {
-            backgroundWorkerParty.RunWorkerAsync();
+            if (!backgroundWorkerParty.IsBusy)
+                backgroundWorkerParty.RunWorkerAsync();
         }
         private void Button_Click_synProduct(object sender, RoutedEventArgs e)
         {
-            backgroundWorkerProduct.RunWorkerAsync();
+            if (!backgroundWorkerProduct.IsBusy)
+                backgroundWorkerProduct.RunWorkerAsync();
             SyncOutletDetails.BackgroundWorkerForm();
         }
 
@@ -119,7 +129,6 @@ namespace GarnoNia.Pages
                 {
                     urlsize = wb.DownloadString(CommonFunction.BASE_URL + "viasyncProductInd");
                 }
-                e.Result = urlsize;
                 // Responses of 10 characters or fewer are treated as "nothing to apply"; the
                 // completed handler uses the same test to decide whether to stamp the sync time.
                 if (urlsize.Length > 10)
@@ -139,14 +148,16 @@ namespace GarnoNia.Pages
                         objSql.AddProductTags(objR.objTaglist);
                     }
                 }
+                // Set only once the reply is stored, so a reply that fails to parse or store
+                // leaves the sync date where it was.
+                e.Result = urlsize;
                 #endregion
             }
 
             catch (Exception ex)
             {
                 // Shown from the worker thread; the exception leaves e.Result unset, so the
-                // completed handler's e.Result.ToString() throws, its catch swallows it, and the
-                // progress bar stays visible with the icon hidden.
+                // completed handler stamps no date and only brings the sync icon back.
                 MessageBox.Show(ex.ToString());
             }
         }
@@ -156,7 +167,7 @@ namespace GarnoNia.Pages
             {
                 // The sync time is taken from the device clock when the download finishes, not
                 // from the server, and is stored to the minute, e.g. "2024-03-05 14:07".
-                if (e.Result.ToString().Length > 10)
+                if (Convert.ToString(e.Result).Length > 10)
                 {
                     string dbdate = string.Format("{0:yyyy-MM-dd HH:mm}", DateTime.Now);
                     objSql.UpdateLastSync(dbdate);
@@ -202,9 +213,8 @@ namespace GarnoNia.Pages
                 var data = new NameValueCollection();
                 data["Userid"] = apiUserid;
                 data["Tokenkey"] = apiTokenkey;
-                // The employee request sends the product LastSyncDate; there is no separate
-                // employee date in this class.
-                data["LastSyncDate"] = LastSyncDate;
+                // The employee request sends the team's own last sync date.
+                data["LastSyncDate"] = LastSyncDateTeam;
 
 
                 string url;
@@ -212,7 +222,6 @@ namespace GarnoNia.Pages
                 {
                     url = webclient.DownloadString(CommonFunction.BASE_URL + "viasyncEmployee");
                 }
-                e.Result = url;
                 if (url.Length > 10)
                 {
                     Productcls objR = JsonConvert.DeserializeObject<Productcls>(url);
@@ -222,6 +231,7 @@ namespace GarnoNia.Pages
                         objSql.AddEmployeeTB(objR.objEmp);
                     }
                 }
+                e.Result = url;
                 #endregion
             }
 
@@ -234,7 +244,7 @@ namespace GarnoNia.Pages
         {
             try
             {
-                if (e.Result.ToString().Length > 10)
+                if (Convert.ToString(e.Result).Length > 10)
                 {
                     string dbdate = string.Format("{0:yyyy-MM-dd HH:mm}", DateTime.Now);
                     objSql.UpdateLastSyncTeam(dbdate);
@@ -288,7 +298,6 @@ namespace GarnoNia.Pages
                 }
 
 
-                e.Result = url2;
                 if (url2.Length > 10)
                 {
                     int rewrite = 0;
@@ -315,6 +324,7 @@ namespace GarnoNia.Pages
                         objSql.AddRefShippingNCmpAdressTB(objR.objRef, rewrite);
                     }
                 }
+                e.Result = url2;
                 #endregion
             }
 
@@ -327,7 +337,7 @@ namespace GarnoNia.Pages
         {
             try
             {
-                if (e.Result.ToString().Length > 10)
+                if (Convert.ToString(e.Result).Length > 10)
                 {
                     string dbdate = string.Format("{0:yyyy-MM-dd HH:mm}", DateTime.Now);
                     objSql.UpdateLastSyncParty(dbdate);
@@ -397,10 +407,10 @@ namespace GarnoNia.Pages
                     // figures come from this table and survive restarts.
                     objSql.InsertSyncTb(System.Convert.ToInt32(Properties.Settings.Default.Userid), objR.Product, objR.Employee, objR.availableStock, objR.buyerCount);
                     filldata();
-                    // When the server flags a sync, the product worker starts here; CheckSync
-                    // skips its own product check in that case so the busy worker is not started
-                    // twice.
-                    if(objR.isSyncRequired)
+                    // When the server flags a sync, the product worker starts here unless a sync
+                    // started by hand already runs; CheckSync skips its own product check in that
+                    // case so the busy worker is not started twice.
+                    if(objR.isSyncRequired && !backgroundWorkerProduct.IsBusy)
                     { backgroundWorkerProduct.RunWorkerAsync(); }
                     CheckSync(objR);
                 }
@@ -426,33 +436,35 @@ namespace GarnoNia.Pages
             txtteamlastsync.Text = "Last Sync: " + objpl.LastSyncDateTeam;
             txtdeviceparty.Text = "Last Sync: " + objpl.LastSyncDateParty;
             LastSyncDate = objpl.LastSyncDate;
+            LastSyncDateTeam = objpl.LastSyncDateTeam;
             LastSyncDateParty = objpl.LastSyncDateParty;
-            // The category counts and last sync text are never filled here, so those TextBlocks
-            // stay empty.
+            // The category counts are never filled here, so those TextBlocks stay empty; the
+            // category line's last sync text is written when a category sync completes.
             txtproductcountPos.Text = objpl.ProductOnPos.ToString();
         }
         /// <summary>
         /// Starts syncs when server counts differ from device counts. Product and employee
         /// mismatches in either direction trigger a sync; parties sync incrementally when the
-        /// server has more, and fully when the device has more.
+        /// server has more, and fully when the device has more. A worker already running, from a
+        /// click, is left to finish.
         /// </summary>
         public void CheckSync(ProductSyncCountPL objpl)
         {
             // Read after InsertSyncTb; the server figures are compared with the device counts.
             ProductSyncCountPL objci = objSql.getSyncTB();
-            if(!objpl.isSyncRequired && objpl.Product!=objci.ProductOnPos)
+            if(!objpl.isSyncRequired && objpl.Product!=objci.ProductOnPos && !backgroundWorkerProduct.IsBusy)
             { backgroundWorkerProduct.RunWorkerAsync(); }
-            if (objpl.Employee!=objci.TotalEmpCount)
+            if (objpl.Employee!=objci.TotalEmpCount && !backgroundWorkerTeam.IsBusy)
             {
                 backgroundWorkerTeam.RunWorkerAsync();
             }
             // With 125 on the server and 120 on the device the first branch pulls the new parties;
             // with 120 on the server and 125 on the device the second forces a full party resync.
-            if(objpl.buyerCount>objci.TotalBuyerCountOffline)
+            if(objpl.buyerCount>objci.TotalBuyerCountOffline && !backgroundWorkerParty.IsBusy)
             {
                 backgroundWorkerParty.RunWorkerAsync();
             }
-            else if(objpl.buyerCount<objci.TotalBuyerCountOffline)
+            else if(objpl.buyerCount<objci.TotalBuyerCountOffline && !backgroundWorkerParty.IsBusy)
             {
                 // Clearing the date and setting Clicktype together make the party worker fetch all
                 // parties and rewrite the local tables, dropping device rows the server no longer
@@ -500,7 +512,6 @@ namespace GarnoNia.Pages
                 {
                     url =  webClient.DownloadString(CommonFunction.BASE_URL + "viasyncCategory");
                 }
-                e.Result = url;
                 if (url.Length > 10)
                 {
                     List<ProductCategoryPL> objR = new List<ProductCategoryPL>();
@@ -512,6 +523,7 @@ namespace GarnoNia.Pages
                         objSql.AddCategoryTB(objR);
                     }
                 }
+                e.Result = url;
                 #endregion
             }
 
@@ -526,12 +538,12 @@ namespace GarnoNia.Pages
         {
             try
             {
-                if (e.Result.ToString().Length > 10)
+                if (Convert.ToString(e.Result).Length > 10)
                 {
                     string dbdate = string.Format("{0:yyyy-MM-dd HH:mm}", DateTime.Now);
-                    // A successful category sync stamps the party last sync time, so the party
-                    // line shows the category time and the next party sync is incremental from it.
-                    objSql.UpdateLastSyncParty(dbdate);
+                    // A successful category sync shows its time on the category line; the party
+                    // sync date is the party sync's own.
+                    txtdeviceCategory.Text = "Last Sync: " + dbdate;
                     filldata();
                 }
                 this.pgrsyncCategory.Visibility = Visibility.Hidden;
