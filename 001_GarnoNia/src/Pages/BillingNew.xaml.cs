@@ -230,7 +230,8 @@ namespace GarnoNia.Pages
             }
             catch (Exception ex)
             {
-               
+                // The completed handler shows any result that is not a success.
+                e.Result = ex.Message;
             }
         }
         private void BackgroundWorker1_RunWorkerCompletedGenrateOrder(object sender, RunWorkerCompletedEventArgs e)
@@ -242,8 +243,8 @@ namespace GarnoNia.Pages
                     btsubmit.Visibility = Visibility.Visible;
                     pgrsubmit.Visibility = Visibility.Collapsed;
                 });
-                // e.Result is null if DoWork threw before setting it. ToString then throws, and
-                // the catch below ends the handler.
+                // e.Result is null when the delivery form stopped the save. ToString then throws,
+                // and the catch below ends the handler.
                 string result = e.Result.ToString();
 
                 if (result.Contains("Success!"))
@@ -424,7 +425,10 @@ namespace GarnoNia.Pages
                         {
                             objProductJson.NetAmt = "0";
                         }
-                        objProductJson.ttTxPer = (mData[i].CGST + mData[i].SGST).ToString("0.00");
+                        // The tax percent is the one the line was taxed at: IGST across states
+                        // (the row carries an IGST amount, as in the tax JSON below), else the
+                        // CGST and SGST pair.
+                        objProductJson.ttTxPer = (mData[i].IGSTAmt > 0 ? mData[i].IGST : mData[i].CGST + mData[i].SGST).ToString("0.00");
                         // The tax amount adds all three components. At most one of IGST and the
                         // CGST/SGST pair is non-zero in the rows written to the tax JSON.
                         objProductJson.ttTxAmt = (mData[i].CGSTAmt + mData[i].IGSTAmt + mData[i].SGSTAmt).ToString("0.00");

@@ -618,8 +618,35 @@ namespace GarnoNia.Pages
                         return;
                     }
                 }
-                // A single-mode payment adds exactly one entry, carrying the amount string as it
-                // stands now. For pType 22 none of these branches match, so the split list built
+                // A short tender only ever lowers paidAmt, rounded to two places; it never raises
+                // it. Example: payable 1000.00 and tender 750.456 give paidAmt 750.46, while a
+                // tender of 1200 leaves paidAmt at 1000.
+                if (TendorAmt < payAmt)
+                {
+                    paidAmt = Math.Round(TendorAmt, 2);
+                }
+                // For a single-mode payment, the amount string of the chosen mode is overwritten
+                // with paidAmt. This means a short tender is recorded against that mode and not
+                // against the full payable amount. Split payments (pType 22) keep the per-mode
+                // amounts typed in the split popup.
+                if (pType == 6)
+                {
+                    CardAmt = paidAmt.ToString();
+                }
+                else if (pType == 21)
+                {
+                    WalletAmt = paidAmt.ToString();
+                }
+                else if (pType == 1)
+                {
+                    CashAmt = paidAmt.ToString();
+                }
+                else if (pType == 26)
+                {
+                    BankAmt = paidAmt.ToString();
+                }
+                // A single-mode payment adds exactly one entry, carrying the amount just set from
+                // paidAmt. For pType 22 none of these branches match, so the split list built
                 // above is kept as it is.
                 if (pType == 1)
                 {
@@ -654,33 +681,6 @@ namespace GarnoNia.Pages
                     objbill.reference = Bankrefernce;
                     lstsplitbill.Add(objbill);
                 }
-                // A short tender only ever lowers paidAmt, rounded to two places; it never raises
-                // it. Example: payable 1000.00 and tender 750.456 give paidAmt 750.46, while a
-                // tender of 1200 leaves paidAmt at 1000.
-                if (TendorAmt < payAmt)
-                {
-                    paidAmt = Math.Round(TendorAmt, 2);
-                }
-                // For a single-mode payment, the amount string of the chosen mode is overwritten
-                // with paidAmt. This means a short tender is recorded against that mode and not
-                // against the full payable amount. Split payments (pType 22) keep the per-mode
-                // amounts typed in the split popup.
-                if (pType == 6)
-                {
-                    CardAmt = paidAmt.ToString();
-                }
-                else if (pType == 21)
-                {
-                    WalletAmt = paidAmt.ToString();
-                }
-                else if (pType == 1)
-                {
-                    CashAmt = paidAmt.ToString();
-                }
-                else if (pType == 26)
-                {
-                    BankAmt = paidAmt.ToString();
-                }
 
                 // This check must come after paidAmt is set above so that a draft (billType 31)
                 // always saves with nothing paid, whatever was tendered.
@@ -710,14 +710,14 @@ namespace GarnoNia.Pages
                 pModeJsn = GetPaymentJsn();
                 // RunWorkerAsync throws if the worker is still busy. Hiding the submit button
                 // straight after stops a second submit while a save is running. Any throw here is
-                // swallowed by the catch below, and the button stays visible.
+                // shown by the catch below, and the button stays visible.
                 backgroundGenrateOrder.RunWorkerAsync();
                 btsubmit.Visibility = Visibility.Hidden;
                 pgrsubmit.Visibility = Visibility.Visible;
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
         private void PaymentModeChangeListner(object sender, SelectionChangedEventArgs e)
@@ -729,6 +729,8 @@ namespace GarnoNia.Pages
                 txtcardreference.Text = "";
                 txtwalletrefernce.Text = "";
                 txtwalletamt.Text = "";
+                txtBankamt.Text = "";
+                txtbankAmtreference.Text = "";
                 // Changing the mode clears the amounts and references typed earlier, so values
                 // from a previous mode are not carried over. Choosing Cash opens no popup; any
                 // other listed mode does.

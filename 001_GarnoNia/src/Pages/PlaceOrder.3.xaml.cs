@@ -96,7 +96,8 @@ namespace GarnoNia.Pages
             }
             catch (Exception ex)
             {
-
+                // Shown from this thread; the page then keeps its progress panel up.
+                MessageBox.Show(ex.Message);
             }
         }
         /// <summary>
@@ -107,9 +108,9 @@ namespace GarnoNia.Pages
         {
             try
             {
-                // If the fetch threw, e.Result was never set. Reading it then raises inside this
-                // try, and the form keeps its current state.
-                string response = e.Result.ToString();
+                // If the fetch threw, e.Result was never set and reads as empty here; the fetch
+                // has already reported the error, and the form keeps its current state.
+                string response = Convert.ToString(e.Result);
                 // Ten characters or fewer is treated as no usable outlet payload. The deduction
                 // progress panel then stays up and the order grid stays hidden.
                 if (response.Length > 10)
@@ -132,9 +133,9 @@ namespace GarnoNia.Pages
                         timeDifference = DateTime.Now - objPrdTax.TodayDate;
                     }
 
-                    // The Hours component only, not the total span, decides here. A gap of 1 hour
-                    // 5 minutes blocks the form; a gap of 59 minutes does not.
-                    if (timeDifference.Hours > 0)
+                    // The whole span decides, days included. A gap of 1 hour 5 minutes or of two
+                    // days blocks the form; a gap of 59 minutes does not.
+                    if (timeDifference.TotalHours >= 1)
                     {
                         // Hiding these panels stops orders being placed while the clock differs
                         // from the one the outlet record carries.
@@ -214,6 +215,7 @@ namespace GarnoNia.Pages
             }
             catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
         /// <summary>
@@ -258,7 +260,7 @@ namespace GarnoNia.Pages
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
         /// <summary>
@@ -1070,12 +1072,13 @@ namespace GarnoNia.Pages
         }
 
         /// <summary>
-        /// RunWorkerAsync throws InvalidOperationException if this worker is still busy, and
-        /// nothing here catches it.
+        /// A team sync that is already running, by hand or from the count check, is left to
+        /// finish.
         /// </summary>
         private void Button_Click_synTeam(object sender, RoutedEventArgs e)
         {
-            backgroundWorkerTeam.RunWorkerAsync();
+            if (!backgroundWorkerTeam.IsBusy)
+                backgroundWorkerTeam.RunWorkerAsync();
         }
 
         /// <summary>
@@ -1097,12 +1100,13 @@ namespace GarnoNia.Pages
         }
 
         /// <summary>
-        /// Syncs parties and outlet details together. The party worker throws if it is already
-        /// running.
+        /// Syncs parties and outlet details together; a party sync already running is left to
+        /// finish.
         /// </summary>
         private void Button_Click_synParty(object sender, RoutedEventArgs e)
         {
-            backgroundWorkerParty.RunWorkerAsync();
+            if (!backgroundWorkerParty.IsBusy)
+                backgroundWorkerParty.RunWorkerAsync();
             SyncOutletDetails.BackgroundWorkerForm();
         }
 
@@ -1157,19 +1161,24 @@ namespace GarnoNia.Pages
 
         private void Button_Click_synProduct(object sender, RoutedEventArgs e)
         {
-            backgroundWorkerProduct.RunWorkerAsync();
+            if (!backgroundWorkerProduct.IsBusy)
+                backgroundWorkerProduct.RunWorkerAsync();
         }
       
         /// <summary>
         /// The Sync All button is hidden first so it cannot be pressed again while these three
-        /// workers run. Each of them throws if it is already busy.
+        /// workers run. A worker already running, from a single sync or the count check, is left
+        /// to finish.
         /// </summary>
         private void Button_Click_synProductAll(object sender, RoutedEventArgs e)
         {
             btnsyncall.Visibility = Visibility.Collapsed;
-            backgroundWorkerProduct.RunWorkerAsync();
-            backgroundWorkerParty.RunWorkerAsync();
-            backgroundWorkerTeam.RunWorkerAsync();
+            if (!backgroundWorkerProduct.IsBusy)
+                backgroundWorkerProduct.RunWorkerAsync();
+            if (!backgroundWorkerParty.IsBusy)
+                backgroundWorkerParty.RunWorkerAsync();
+            if (!backgroundWorkerTeam.IsBusy)
+                backgroundWorkerTeam.RunWorkerAsync();
         }
 
        

@@ -52,7 +52,10 @@ namespace GarnoNia.Pages
                         txtFine.Text = decFine.ToString("0.00");
                     }
                     else
+                    {
+                        decFine = 0;
                         txtFine.Text = "0.00";
+                    }
 
                     if (decRate == 0)
                     {
@@ -85,8 +88,7 @@ namespace GarnoNia.Pages
                     else
                         txtAmt.Text = decAmount.ToString("0.00");
 
-                    // The stored Fine is the value read before the overwrite, so a rated line
-                    // keeps whatever fine it held even though its box shows zero.
+                    // A rated line stores fine zero, as its box shows, so its amount alone counts.
                     mDataPayMode[ClickedPosPaymode].TotalAmt = decAmount;
                     mDataPayMode[ClickedPosPaymode].Fine = decFine;
                     mDataPayMode[ClickedPosPaymode].GrWt = decWeight;

@@ -297,7 +297,7 @@ namespace GarnoNia.Pages
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
 
