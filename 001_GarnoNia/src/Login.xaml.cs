@@ -32,6 +32,12 @@ namespace GarnoNia.Pages
         /// </summary>
         private void Button_Click_Login(object sender, RoutedEventArgs e)
         {
+            // The button is hidden only once the worker has started; a second click or Enter
+            // before that is ignored while the request runs.
+            if (backgroundWorker.IsBusy)
+            {
+                return;
+            }
             LoginID = txtloginid.Text.Trim();
             Password = txtpassword.Password;
             txtloginiderror.Text = string.IsNullOrEmpty(LoginID) ? "Enter Login ID" : "";
@@ -47,7 +53,6 @@ namespace GarnoNia.Pages
                 txtpassword.Focus();
                 return;
             }
-            // The button is hidden while the request runs, so the busy worker is not started twice.
             backgroundWorker.RunWorkerAsync();
         }
 

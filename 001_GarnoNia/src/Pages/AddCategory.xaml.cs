@@ -202,6 +202,13 @@ namespace GarnoNia.Pages
 
         private void Button_Click_Save(object sender, RoutedEventArgs e)
         {
+            // The submit button is hidden only once the worker has started, so a second click or
+            // Enter can still arrive; it is ignored while the save runs, which also keeps the
+            // fields the worker reads as they were sent.
+            if (this.backgroundWorker.IsBusy)
+            {
+                return;
+            }
             CategoryName = txtCategoryName.Text.Trim();
 
             // 0 means no type is selected and blocks the save below. The numbers 1 to 7 are the
@@ -257,8 +264,6 @@ namespace GarnoNia.Pages
             }
             else
             {
-                // Hiding the submit button while the worker runs keeps RunWorkerAsync from being
-                // called again while it is busy, since a second call would throw.
                 this.backgroundWorker.RunWorkerAsync();
             }
         }

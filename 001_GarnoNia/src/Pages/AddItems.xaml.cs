@@ -242,6 +242,12 @@ namespace GarnoNia.Pages
         /// </summary>
         private void Button_Click_Save(object sender, RoutedEventArgs e)
         {
+            // The submit button is hidden only once the worker has started; a second click or
+            // Enter before that is ignored while the add runs.
+            if (backgroundWorker.IsBusy)
+            {
+                return;
+            }
             ItemName=txtitemName.Text;
             ItemCode = txtitemcode.Text;
             if (string.IsNullOrEmpty(ItemName))
@@ -668,6 +674,12 @@ namespace GarnoNia.Pages
                         }
                         else
                         {
+                            // A sub-category belongs to the category it was picked under, so
+                            // picking another category clears it.
+                            if (CategroySr != lstCategoryList[selectedindex].sr)
+                            {
+                                txSubcategory.Text = "";
+                            }
                             txcategory.Text = lstCategoryList[selectedindex].ProductCategoryName;
                             Categroy = lstCategoryList[selectedindex].ProductCategoryName;
                             CategroySr = lstCategoryList[selectedindex].sr;

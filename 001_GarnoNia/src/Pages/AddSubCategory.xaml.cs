@@ -25,6 +25,8 @@ namespace GarnoNia.Pages
         bool ClickAddressLst = false;
         string CategoryName = "";
         int CategoryId = 0;
+        // The category id sent by the running save, which its local copy also takes.
+        int SaveCategoryId = 0;
         BackgroundWorker backgroundWorker;
         /// <summary>
         /// The background worker is wired once here and reused for every save.
@@ -73,10 +75,12 @@ namespace GarnoNia.Pages
                     int index = lstAddresslst.SelectedIndex;
                     if (index >= 0 && objCategory.Count > index)
                     {
-                        // Setting this text raises TextChanged, which refills objCategory and
-                        // reopens the popup, so the id is taken from the picked row first.
-                        CategoryId = objCategory[index].sr;
-                        txtCategory.Text = objCategory[index].ProductCategoryName;
+                        // Setting this text raises TextChanged, which clears CategoryId, refills
+                        // objCategory and reopens the popup, so the picked row is kept first and
+                        // its id set after the text.
+                        ProductCategoryPL picked = objCategory[index];
+                        txtCategory.Text = picked.ProductCategoryName;
+                        CategoryId = picked.sr;
                         popAddressList.IsOpen = false;
                     }
                     lstAddresslst.ItemsSource = null;
@@ -120,6 +124,8 @@ namespace GarnoNia.Pages
         private void textBox_TextChangedAddress(object sender, TextChangedEventArgs e)
         {
             Search = txtCategory.Text.ToString();
+            // Typed text drops an earlier pick, so the category has to be picked again.
+            CategoryId = 0;
             try
             {
                 if (popAddressList.IsOpen == false)
@@ -134,6 +140,12 @@ namespace GarnoNia.Pages
         }
         private void Button_Click_Save(object sender, RoutedEventArgs e)
         {
+            // The Save button is hidden only once the worker has started; a second click before
+            // that is ignored while the save runs.
+            if (backgroundWorker.IsBusy)
+            {
+                return;
+            }
             CategoryName = txtsubcategoryName.Text.Trim();
             if (string.IsNullOrEmpty(CategoryName))
             {
@@ -150,8 +162,7 @@ namespace GarnoNia.Pages
                 return;
 
             }
-            // Running the worker again while a save is in progress throws. The Save button is
-            // hidden during the request, which prevents that.
+            SaveCategoryId = CategoryId;
             backgroundWorker.RunWorkerAsync();
         }
 
@@ -177,7 +188,7 @@ namespace GarnoNia.Pages
                 string Userid = Properties.Settings.Default.Userid;
                 postData["Userid"] = Userid;
                 postData["CategoryName"] = CategoryName;
-                postData["CategorySr"] = CategoryId.ToString ();
+                postData["CategorySr"] = SaveCategoryId.ToString ();
                 // The server replies with plain text. A numeric reply is the new sub-category's
                 // id, and any other reply is treated as an error message.
                 var response = webClient.UploadValues(CommonFunction.BASE_URL + "viaInsSubCategory", "POST", postData);
@@ -203,7 +214,7 @@ namespace GarnoNia.Pages
                 // The local copy is saved only after the server accepts the record, using the id
                 // the server returned.
                 objSql.InsertCategoryTBInd(CategoryName, Convert.ToInt32(Result),
-                    "", "", "", "", 0, CategoryId, "");
+                    "", "", "", "", 0, SaveCategoryId, "");
                 MessageBox.Show("Successfully Added");
                 txtCategory.Text = "";
                 txtsubcategoryName.Text = "";
