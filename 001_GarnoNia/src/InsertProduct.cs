@@ -79,8 +79,9 @@ namespace GarnoNia
                         values["customerMobile"] = reader["customerMobile"].ToString();
                         values["customerEmail"] = reader["customerEmail"].ToString();
                         values["keyCmpName"] = reader["keyCmpName"].ToString();
-                        // The value kept for the shipping-address delete is keyCmpName, not
-                        // keyCmpShpSr.
+                        // The shipping-address delete is keyed on keyCmpName: an address added
+                        // offline reaches the bill with no serial (keyCmpShpSr is empty), so the
+                        // store removes it by company name.
                         ShipSr = reader["keyCmpName"].ToString();
                         values["keyCmpAdress"] = reader["keyCmpAdress"].ToString();
                         values["keyCmpLocation"] = reader["keyCmpLocation"].ToString();

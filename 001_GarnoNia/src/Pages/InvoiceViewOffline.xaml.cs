@@ -355,9 +355,9 @@ namespace GarnoNia.Pages
 				if (objproduct.disPer > 0)
 				{
 					decimal per = objproduct.grossAmt;
-					// The discount is taken on a single unit, so with grossAmt 1000 and disPer 5
-					// it is 50.
-					objproduct.MRPdisAmt = (per * objproduct.disPer / 100);
+					// The discount is taken on every unit, so with grossAmt 1000, qty 2 and
+					// disPer 5 it is 100.
+					objproduct.MRPdisAmt = (per * objproduct.qty * objproduct.disPer / 100);
 				}
 				objPrdLst.Add(objproduct);
 			}
@@ -533,7 +533,7 @@ namespace GarnoNia.Pages
 					}
 					else if (Settings.Default.isShowMRPOn)
 					{
-						// Quantity 2 at 1000 with a 50 discount gives 1950.
+						// Quantity 2 at 1000 with a 100 discount gives 1900.
 						decimal amt = objprds.grossAmt * objprds.qty - objprds.MRPdisAmt;
 						totalAmt += amt;
 						objPrd.Amount = amt.ToString("0.00");

@@ -100,7 +100,10 @@ namespace GarnoNia.Pages
         }
         private void Button_Click_DeleteDraft(object sender, RoutedEventArgs e)
         {
-            backgroundWorkerDelete.RunWorkerAsync();
+            // The button goes only once the worker has started; a second click before that is
+            // ignored while the delete runs.
+            if (!backgroundWorkerDelete.IsBusy)
+                backgroundWorkerDelete.RunWorkerAsync();
         }
         private void CheckBoxChangedUncheck(object sender, RoutedEventArgs e)
         {
@@ -137,6 +140,9 @@ namespace GarnoNia.Pages
 
         private void Button_Click_sendEmail(object sender, RoutedEventArgs e)
         {
+            // As with the delete, a second click while the invoice is being sent is ignored.
+            if (backgroundWorkerEmail.IsBusy)
+                return;
             StrEmail = txtsendemail.Text.ToString();
             List<RefBuyerNCmpAdressCls> objSelectedEmaillst = new List<RefBuyerNCmpAdressCls>();
             List<RefBuyerNCmpAdressCls> uniqueStores = new List<RefBuyerNCmpAdressCls>();
@@ -275,8 +281,9 @@ namespace GarnoNia.Pages
             {
                 btsubmit.Visibility = Visibility.Visible;
                 pgrsendemail.Visibility = Visibility.Collapsed;
-                var result = e.Result.ToString();
-                // The service replies "1" on success. Any other reply is shown as the message.
+                var result = e.Error != null ? e.Error.Message : e.Result.ToString();
+                // The service replies "1" on success. Any other reply, or the request's error, is
+                // shown as the message.
                 if (result == "1")
                 {
                     txtmsg.Text = "Invoice sent to " + this.StrEmail;
@@ -327,6 +334,13 @@ namespace GarnoNia.Pages
         {
             try
             {
+                // A failed download is reported, and the loading bar goes.
+                if (e.Error != null)
+                {
+                    pgrinvoice.Visibility = Visibility.Collapsed;
+                    MessageBox.Show(e.Error.Message);
+                    return;
+                }
                 var result = e.Result.ToString();
                 pgrinvoice.Visibility = Visibility.Collapsed;
                 stkinvoice.Visibility = Visibility.Visible;
@@ -897,7 +911,7 @@ namespace GarnoNia.Pages
                         txtbuyeraddress1.Visibility = Visibility.Collapsed;
                     }
                     txtbuyeraddress1.Text = item.address1;
-                    if (!string.IsNullOrEmpty(objBill.objBill.cmpCity))
+                    if (!string.IsNullOrEmpty(item.city))
                     {
                         txtbuyeraddress2.Text = (item.location == string.Empty ? "" : item.location + ", ") + item.city;
                     }
@@ -1078,7 +1092,14 @@ namespace GarnoNia.Pages
                     {
                         txtshipaddress3.Text = item.state + " - " + item.pinCode + ", State Code -" + item.gstNo;
                     }
-                    txtshipMobile.Text = "Mobile : " + (objBill.objBill.countryCode == string.Empty ? "" : objBill.objBill.countryCode + "-") + objBill.objBill.mobile;
+                    if (objBill.objBill.mobile == "Cash")
+                    {
+                        txtshipMobile.Visibility = Visibility.Collapsed;
+                    }
+                    else
+                    {
+                        txtshipMobile.Text = "Mobile : " + (objBill.objBill.countryCode == string.Empty ? "" : objBill.objBill.countryCode + "-") + objBill.objBill.mobile;
+                    }
                     if (!string.IsNullOrEmpty(objBill.objBill.email))
                     {
                         txtshipEmail.Text = "E - Mail : " + objBill.objBill.email;
@@ -1872,9 +1893,9 @@ namespace GarnoNia.Pages
             {
                 brddeletedraft.Visibility = Visibility.Visible;
                 pgrdelete.Visibility = Visibility.Collapsed;
-                var result = e.Result.ToString();
-                // Any reply other than "Success" is shown to the user. On success the Delete Draft
-                // button simply reappears.
+                var result = e.Error != null ? e.Error.Message : e.Result.ToString();
+                // Any reply other than "Success", or the request's error, is shown to the user. On
+                // success the Delete Draft button simply reappears.
                 if (result != "Success")
                 {
                     MessageBox.Show(result);

@@ -115,17 +115,17 @@ namespace GarnoNia.Pages
 
         private void Button_Click_OpenMyPurchase(object sender, RoutedEventArgs e)
         {
-            // Any exception raised while constructing or showing Purchase is swallowed, leaving
-            // this window open with no message.
+            // Any exception raised while constructing or showing Purchase is shown, leaving this
+            // window open.
             try
             {
                 Purchase purchase = new Purchase();
                 purchase.Show();
                 this.Close();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
     }

@@ -150,6 +150,9 @@ namespace GarnoNia.Pages
         {
             try
             {
+                // As with the export links, a search during a running request does nothing.
+                if (backgroundWorker1.IsBusy)
+                    return;
                 // Turns off export mode left over from an excel link click, so this run fills the
                 // list.
                 download = false;
@@ -235,7 +238,8 @@ namespace GarnoNia.Pages
             }
             catch (Exception dd)
             {
-
+                // Shown from this thread; the completed handler still hides the progress bars.
+                MessageBox.Show(dd.Message);
             }
         }
         private void textbox1_MouseLeftButtonDownfDt(object sender, MouseButtonEventArgs e)
@@ -258,13 +262,15 @@ namespace GarnoNia.Pages
         }
         private void textbox1_MouseLeftButtonDownLadInvoice(object sender, MouseButtonEventArgs e)
         {
+            // A click during a running request does nothing, so the running request keeps the
+            // mode it was started in.
+            if (backgroundWorker1.IsBusy)
+                return;
             // download stays true until the next Search resets it.
             download = true;
             cmd = "Download";
             try
             {
-                // RunWorkerAsync throws while the worker is still busy. The catch makes a click
-                // during a running request do nothing.
                 backgroundWorker1.RunWorkerAsync();
             }
             catch (Exception dd)
@@ -274,6 +280,8 @@ namespace GarnoNia.Pages
         }
         private void textbox1_MouseLeftButtonDownLadProduct(object sender, MouseButtonEventArgs e)
         {
+            if (backgroundWorker1.IsBusy)
+                return;
             download = true;
             cmd = "ProdTxLst";
             try
@@ -333,9 +341,9 @@ namespace GarnoNia.Pages
         {
             try
             {
-                string reply = e.Result.ToString();
                 pgrinvoice.Visibility = Visibility.Hidden;
                 pgrinvoicedwn.Visibility = Visibility.Hidden;
+                string reply = e.Result.ToString();
 
                 // In download mode the server reply is shown as-is in a message box, and the list
                 // is left untouched.
